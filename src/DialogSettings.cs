@@ -191,6 +191,10 @@ public class DialogSettings : Dialog
     {
         if (button == this._buttonCredits)
         {
+            DialogCredits dialog = new DialogCredits();
+            dialog.Show(DialogAnimations.GrowShrinkAlpha);
+            dialog.DialogClosed += (d) => d.RemoveFromContainer();
+            this.AddChild(dialog);
         }
         else if (button == this._buttonLeaderboards)
         {

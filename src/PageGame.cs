@@ -327,7 +327,7 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		{
 			type = GameOverExtraButtons.WatchVideo;
 		}
-		if(FreeGiftManager.instance.state == FreeGiftManager.States.None && Stats.instance.scoreRecord > 0)
+		if(FreeGiftManager.instance.state == FreeGiftStates.None && Stats.instance.scoreRecord > 0)
 		{
 			// If a video is available, the free gift takes its place only when that gift has not
 			// yet been offered.

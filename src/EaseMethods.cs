@@ -1,0 +1,33 @@
+// easeMethodLinear is the one NMMath.Lerp_ease leaves unlisted: t passes through unchanged.
+public enum EaseMethods
+{
+	easeMethodLinear,
+	easeMethodFixed,
+	easeMethodInQuad,
+	easeMethodOutQuad,
+	easeMethodInOutQuad,
+	easeMethodInCubic,
+	easeMethodOutCubic,
+	easeMethodInOutCubic,
+	easeMethodInQuart,
+	easeMethodOutQuart,
+	easeMethodInOutQuart,
+	easeMethodInQuint,
+	easeMethodOutQuint,
+	easeMethodInOutQuint,
+	easeMethodInSine,
+	easeMethodOutSine,
+	easeMethodInOutSine,
+	easeMethodInExpo,
+	easeMethodOutExpo,
+	easeMethodInOutExpo,
+	easeMethodInCirc,
+	easeMethodOutCirc,
+	easeMethodInOutCirc,
+	easeMethodInElastic,
+	easeMethodOutElastic,
+	easeMethodInBack,
+	easeMethodOutBack,
+	easeMethodInOutBack,
+	easeMethodOutBounce
+}

@@ -1,0 +1,6 @@
+public enum GameStates
+{
+	Idle,
+	Playing,
+	Game_Over
+}
