@@ -99,22 +99,6 @@ public class SoundPlayer
 		}
 	}
 
-	public void PlayMusic(string name)
-	{
-		AudioClip clip = GetClip(name);
-		if(clip == null)
-		{
-			return;
-		}
-
-		_musicSource.clip = clip;
-		_musicSource.volume = GetVolume(channelMusic);
-		if(_musicSource.volume > 0f)
-		{
-			_musicSource.Play();
-		}
-	}
-
 	public void PauseMusic()
 	{
 		_musicSource.Pause();
