@@ -107,6 +107,14 @@ public static class Program
 			FButton button = (FButton)node;
 			string text = button.label == null ? "" : " \"" + button.label.text + "\"";
 			Console.WriteLine("button " + button.sprite.element.name + text + " " + at);
+			// What a button holds besides its sprite and label (a spacer with a text or an icon) is seen too.
+			for(int i = 0; i < button.GetChildCount(); i++)
+			{
+				if(button.GetChildAt(i) is FContainer)
+				{
+					Print(button.GetChildAt(i), alpha);
+				}
+			}
 			return;
 		}
 		else if(node is FSprite)

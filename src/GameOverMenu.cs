@@ -301,6 +301,9 @@ public class GameOverMenu : FContainer
 		{
 			case GameOverExtraButtons.FreeGift:
 				_activeButtonExtra = _buttonFreeGift;
+				// Marks the gift as offered, so a rewarded video may take its place next time.
+				FreeGiftManager.instance.currentGiftHasBeenOffered = true;
+				FreeGiftManager.instance.Save();
 				// These types get a longer pause, 0.5 s instead of 0.1 s, before the replay button
 				// pops in during Open, so the extra offer is seen first.
 				_giveExtraButtonExtraDelay = true;

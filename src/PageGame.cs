@@ -327,7 +327,8 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		{
 			type = GameOverExtraButtons.WatchVideo;
 		}
-		if(FreeGiftManager.instance.state == FreeGiftStates.None && Stats.instance.scoreRecord > 0)
+		// A gift whose wait has run out (ReadyForOpening) is offered like the first one.
+		if((FreeGiftManager.instance.state == FreeGiftStates.None || FreeGiftManager.instance.state == FreeGiftStates.ReadyForOpening) && Stats.instance.scoreRecord > 0)
 		{
 			// If a video is available, the free gift takes its place only when that gift has not
 			// yet been offered.
@@ -510,7 +511,8 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		
 		SoundPlayer.instance.PauseMusic();
 		
-		CharacterData.instance.GetCharInfo(CharacterData.instance.GetActiveCharacter()).record = Stats.instance.scoreGame;
+		CharInfo activeCharInfo = CharacterData.instance.GetCharInfo(CharacterData.instance.GetActiveCharacter());
+		activeCharInfo.record = Mathf.Max(activeCharInfo.record, Stats.instance.scoreGame);
 		CharacterData.instance.Save();
 		
 		_stateMachine.state = GamePageStates.Ending;

@@ -192,6 +192,8 @@ public class ScoresAndAchievementsManagerGooglePlay : ScoresAndAchievementsManag
             return;
         }
 
+        _lastScoreLoadTime = Time.time;
+
         _friendScores.Clear();
         _globalScores.Clear();
 
