@@ -110,4 +110,20 @@ public class PlayTests
 			Assert.DoesNotContain("Hold to rope", run.screen);
 		}
 	}
+
+	[Fact]
+	public void LeavingTheAppEndsTheSessionUnlessSharingSentThePlayerAway()
+	{
+		using(GameRun run = new GameRun(null, true))
+		{
+			run.Do("wait 2");
+			run.Tap("button Button_Play", 2);
+			run.Do(Land, WalkOff);
+			run.Tap("button Button_Red \"Share\"", 2);
+			run.Do("pause", "resume");
+			Assert.Contains("\"scoreSessionRecord\":2,", Saves(run));
+			run.Do("pause", "resume");
+			Assert.Contains("\"scoreSessionRecord\":0,", Saves(run));
+		}
+	}
 }
