@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Unlocks a random prize character, shows it and makes it the active character. The diamonds
 /// are paid by the caller before the dialog opens.
@@ -78,7 +76,6 @@ public class DialogUnlock : Dialog
         this._characterView.Unlock();
         Settings.instance.activeCharacter = this._charInfo.characterId;
         Settings.instance.Save();
-        CharacterData.instance.Save();
         SoundPlayer.instance.PlaySound("Collect");
     }
 

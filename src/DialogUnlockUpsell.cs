@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Reminds a player who keeps ignoring the Unlock button that the diamonds are there. The owner
 /// reads lastPressedButtonData after closing: "Unlock" opens the unlock dialog, "Close" does not.

@@ -39,17 +39,8 @@ public class FLabelWrap : FLabel
 		}
 	}
 
-	public string unwrappedText
-	{
-		get { return _unwrappedText; }
-	}
-
 	private string Wrap(string text)
 	{
-		if (text == null)
-		{
-			return string.Empty;
-		}
 		StringBuilder result = new StringBuilder();
 		string[] paragraphs = text.Replace("\r", "").Split('\n');
 		for (int p = 0; p < paragraphs.Length; p++)
@@ -58,7 +49,7 @@ public class FLabelWrap : FLabel
 			{
 				result.Append('\n');
 			}
-			StringBuilder line = new StringBuilder();
+			string line = string.Empty;
 			foreach (string word in paragraphs[p].Split(' '))
 			{
 				if (word.Length == 0)
@@ -69,13 +60,11 @@ public class FLabelWrap : FLabel
 				if (line.Length > 0 && _font.GetTextWidth(candidate, _textParams) > _maxLineWidth)
 				{
 					result.Append(line).Append('\n');
-					line.Length = 0;
-					line.Append(word);
+					line = word;
 				}
 				else
 				{
-					line.Length = 0;
-					line.Append(candidate);
+					line = candidate;
 				}
 			}
 			result.Append(line);

@@ -36,11 +36,6 @@ public class FSpacer : FContainer
 		UpdatePositions();
 	}
 
-	public FSpacerType type
-	{
-		get { return _type; }
-	}
-
 	/// <summary>
 	/// Width of the laid-out children with spacing and margins, in the spacer's own space. Set
 	/// by UpdatePositions; a caller may set it to force a width.

@@ -138,7 +138,6 @@ public class Game : FContainer
 
 		_player.x = _platform.xBase - _platform.width * 0.5f + 25.0f;
 		_player.y = _platform.yBase;
-		_player.Update(0.0f);
 
 		offsetX = CornerX(_platform) - CORNER_SCREEN_X;
 		UpdateScroll();
@@ -154,8 +153,8 @@ public class Game : FContainer
 	/// </summary>
 	public void Intro()
 	{
-		SlideIn(_platform, _platform.xBase, _platform.yBase);
-		SlideIn(_nextPlatform, _nextPlatform.xBase, _nextPlatform.yBase);
+		SlideIn(_platform);
+		SlideIn(_nextPlatform);
 
 		_player.Shift(EdgeX());
 
@@ -384,7 +383,6 @@ public class Game : FContainer
 	private void WalkOff()
 	{
 		_player.Walkoff();
-		_player.dropSpeed = 0.0f;
 		_rope.Reset();
 
 		Stats.instance.walkedOffBackTotal++;
@@ -514,7 +512,7 @@ public class Game : FContainer
 		_platform = landed;
 		_nextPlatform = _platforms[(_platformIdx + 1) % _platforms.Length];
 		SetUpNextPlatform(false);
-		SlideIn(_nextPlatform, _nextPlatform.xBase, _nextPlatform.yBase);
+		SlideIn(_nextPlatform);
 
 		_player.Shift(EdgeX());
 	}
@@ -605,10 +603,11 @@ public class Game : FContainer
 		return squared > 0.0f ? Mathf.Sqrt(squared) : 0.0f;
 	}
 
-	private void SlideIn(Platform platform, float x, float y)
+	private void SlideIn(Platform platform)
 	{
-		platform.Move(x, y - Futile.screen.height * 0.5f, true);
-		platform.Move(x, y, false);
+		float y = platform.yBase;
+		platform.Move(platform.xBase, y - Futile.screen.height * 0.5f, true);
+		platform.Move(platform.xBase, y, false);
 	}
 
 	private float CornerX(Platform platform)

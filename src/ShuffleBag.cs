@@ -42,9 +42,4 @@ public class ShuffleBag<T>
 
 		return item;
 	}
-
-	public int Count
-	{
-		get { return _items.Count; }
-	}
 }

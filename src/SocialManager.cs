@@ -24,7 +24,6 @@ public class SocialManager
 	private float _progress;
 	private string _message;
 	private string _fileName;
-	private SocialManagerMode _mode;
 	private SharingProgressIndicator _indicator;
 
 	public static SocialManager instance
@@ -58,7 +57,7 @@ public class SocialManager
 	}
 
 	/// <summary>
-	/// Ignored while another share is running.
+	/// Always takes a new screenshot (the one mode there is). Ignored while another share is running.
 	/// </summary>
 	public void Share(string message, string fileName, SocialManagerMode mode)
 	{
@@ -69,13 +68,9 @@ public class SocialManager
 
 		_message = message;
 		_fileName = fileName;
-		_mode = mode;
 		_progress = 0.0f;
 
-		if(_mode == SocialManagerMode.Make_New_Screenshot)
-		{
-			Application.CaptureScreenshot(_fileName);
-		}
+		Application.CaptureScreenshot(_fileName);
 
 		_indicator = new SharingProgressIndicator();
 		SwingGameMain.stageTransition.AddChild(_indicator);
@@ -90,7 +85,7 @@ public class SocialManager
 		case States.Taking_Screenshot:
 			_progress += time;
 			_indicator.alpha = Mathf.Clamp01(_progress / _indicatorFadeTime);
-			if(_progress >= _screenshotWaitTime || _mode != SocialManagerMode.Make_New_Screenshot)
+			if(_progress >= _screenshotWaitTime)
 			{
 				SendShareIntent();
 				_progress = 0.0f;
@@ -122,17 +117,10 @@ public class SocialManager
 		AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent");
 		intent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND");
 		intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", _message);
-		if(_mode == SocialManagerMode.Text_Only)
-		{
-			intent.Call<AndroidJavaObject>("setType", "text/plain");
-		}
-		else
-		{
-			AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
-			AndroidJavaObject uri = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + Application.persistentDataPath + "/" + _fileName);
-			intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.STREAM", uri);
-			intent.Call<AndroidJavaObject>("setType", "image/png");
-		}
+		AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
+		AndroidJavaObject uri = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + Application.persistentDataPath + "/" + _fileName);
+		intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.STREAM", uri);
+		intent.Call<AndroidJavaObject>("setType", "image/png");
 
 		AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intent, TextManager.GetInstance().GetText("SHARE"));
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -1,10 +1,7 @@
 /// <summary>
-/// What Share does about the picture: take a new screenshot, reuse the file as it is, or send text
-/// alone.
+/// What Share does about the picture: the game always shares a new screenshot.
 /// </summary>
 public enum SocialManagerMode
 {
-	Make_New_Screenshot,
-	Use_Existing_Screenshot,
-	Text_Only
+	Make_New_Screenshot
 }

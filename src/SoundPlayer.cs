@@ -2,14 +2,12 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Plays the clips in Resources/Sounds through two AudioSources, one per channel: "Sound FXs" for
-/// effects and "Music" for music. Each channel has a volume from 0 to 1; a channel at 0 plays
-/// nothing. Delayed sounds wait for Update, which must be called every frame.
+/// Plays the clips in Resources/Sounds on the "Sound FXs" channel, at that channel's volume from 0
+/// to 1; at 0 it plays nothing. Delayed sounds wait for Update, which must be called every frame.
 /// </summary>
 public class SoundPlayer
 {
-	public const string channelSoundFXs = "Sound FXs";
-	public const string channelMusic = "Music";
+	private const string _channelSoundFXs = "Sound FXs";
 
 	private static SoundPlayer _instance;
 
@@ -18,7 +16,6 @@ public class SoundPlayer
 	private AudioSource _musicSource;
 
 	private Dictionary<string, float> _volumes = new Dictionary<string, float>();
-	private Dictionary<string, AudioClip> _clips = new Dictionary<string, AudioClip>();
 
 	private List<string> _delayedNames = new List<string>();
 	private List<float> _delayedTimes = new List<float>();
@@ -41,10 +38,8 @@ public class SoundPlayer
 		Object.DontDestroyOnLoad(_gameObject);
 		_soundSource = _gameObject.AddComponent<AudioSource>();
 		_musicSource = _gameObject.AddComponent<AudioSource>();
-		_musicSource.loop = true;
 
-		_volumes[channelSoundFXs] = 1f;
-		_volumes[channelMusic] = 1f;
+		_volumes[_channelSoundFXs] = 1f;
 	}
 
 	public void PlaySound(string name)
@@ -54,13 +49,13 @@ public class SoundPlayer
 
 	public void PlaySound(string name, float pitch, float volume)
 	{
-		float channelVolume = GetVolume(channelSoundFXs);
+		float channelVolume = _volumes[_channelSoundFXs];
 		if(channelVolume <= 0f || volume <= 0f)
 		{
 			return;
 		}
 
-		AudioClip clip = GetClip(name);
+		AudioClip clip = Resources.Load<AudioClip>("Sounds/" + name);
 		if(clip == null)
 		{
 			return;
@@ -106,44 +101,6 @@ public class SoundPlayer
 
 	public void SetVolume(string channel, float volume)
 	{
-		volume = Mathf.Clamp01(volume);
-		_volumes[channel] = volume;
-
-		if(channel == channelMusic)
-		{
-			_musicSource.volume = volume;
-			if(volume <= 0f)
-			{
-				_musicSource.Pause();
-			}
-		}
-	}
-
-	/// <summary>
-	/// An unknown channel plays at full volume.
-	/// </summary>
-	public float GetVolume(string channel)
-	{
-		float volume;
-		if(_volumes.TryGetValue(channel, out volume))
-		{
-			return volume;
-		}
-		return 1f;
-	}
-
-	private AudioClip GetClip(string name)
-	{
-		AudioClip clip;
-		if(!_clips.TryGetValue(name, out clip))
-		{
-			clip = Resources.Load<AudioClip>("Sounds/" + name);
-			if(clip == null)
-			{
-				Debug.LogWarning("Unknown sound: " + name);
-			}
-			_clips[name] = clip;
-		}
-		return clip;
+		_volumes[channel] = Mathf.Clamp01(volume);
 	}
 }

@@ -77,9 +77,6 @@ public class SwingGameMain : MonoBehaviour
 		case PageTypes.GamePage:
 			page = new PageGame();
 			break;
-		default:
-			Debug.LogError("Unknown page: " + pageType);
-			return;
 		}
 
 		if(_currentPage == null)

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Texts by key for the current language, read from Resources/Texts/<code>.txt: one KEY=text a
 /// line, blank lines and lines starting with # skipped, \n in a text is a line break. An empty
-/// code means English, and a language without a file falls back to English.
+/// code means English, the one language there is.
 /// </summary>
 public class TextManager
 {
@@ -13,7 +13,6 @@ public class TextManager
 	private static TextManager _instance;
 
 	private Dictionary<string, string> _texts = new Dictionary<string, string>();
-	private string _language = string.Empty;
 
 	private TextManager()
 	{
@@ -41,12 +40,6 @@ public class TextManager
 		}
 
 		TextAsset asset = Resources.Load<TextAsset>("Texts/" + code);
-		if(asset == null && code != defaultLanguage)
-		{
-			Debug.Log("No texts for language " + code + ", using " + defaultLanguage);
-			code = defaultLanguage;
-			asset = Resources.Load<TextAsset>("Texts/" + code);
-		}
 		if(asset == null)
 		{
 			Debug.LogError("No texts found for language " + code);
@@ -54,7 +47,6 @@ public class TextManager
 		}
 
 		_texts.Clear();
-		_language = code;
 
 		string[] lines = asset.text.Split('\n');
 		foreach(string rawLine in lines)
@@ -90,10 +82,5 @@ public class TextManager
 
 		Debug.LogWarning("Unknown text key: " + key);
 		return key;
-	}
-
-	public string language
-	{
-		get { return _language; }
 	}
 }

@@ -1,33 +1,18 @@
-// Stand-in for Futile's FAtlas: a named texture atlas and its elements (placeholder data, no image).
+// Stand-in for Futile's FAtlas: the texture atlas its elements sit on (placeholder data, no image).
 using System.Collections.Generic;
 using UnityEngine;
 
 public class FAtlas
 {
-	public string name;
-	public string dataPath;
-	public Vector2 textureSize;
-
-	private List<FAtlasElement> _elements = new List<FAtlasElement>();
-
-	public FAtlas(string name, string dataPath)
-	{
-		this.name = name;
-		this.dataPath = dataPath;
-	}
-
-	public List<FAtlasElement> elements { get { return _elements; } }
-
-	// Lays the elements out in rows on a 1024 wide virtual texture and sets their uvs.
-	public void AddElements(List<FAtlasElement> newElements)
+	// Lays the elements out in rows on a 1024 wide virtual texture, the first row at the top, and sets their uvs.
+	public FAtlas(List<FAtlasElement> elements)
 	{
 		const float textureWidth = 1024f;
+		List<Vector2> positions = new List<Vector2>();
 		float x = 0f;
 		float y = 0f;
 		float rowHeight = 0f;
-		List<FAtlasElement> all = new List<FAtlasElement>(_elements);
-		all.AddRange(newElements);
-		foreach (FAtlasElement element in all)
+		foreach (FAtlasElement element in elements)
 		{
 			if (x > 0f && x + element.sourceSize.x > textureWidth)
 			{
@@ -35,16 +20,16 @@ public class FAtlas
 				y += rowHeight;
 				rowHeight = 0f;
 			}
-			element.atlas = this;
-			element.atlasRect = new Rect(x, y, element.sourceSize.x, element.sourceSize.y);
+			positions.Add(new Vector2(x, y));
 			x += element.sourceSize.x;
 			rowHeight = Mathf.Max(rowHeight, element.sourceSize.y);
 		}
-		textureSize = new Vector2(textureWidth, Mathf.Max(1f, y + rowHeight));
-		foreach (FAtlasElement element in all)
+		float textureHeight = Mathf.Max(1f, y + rowHeight);
+		for (int i = 0; i < elements.Count; i++)
 		{
-			element.SetUVs(textureSize);
+			Vector2 size = elements[i].sourceSize;
+			elements[i].atlas = this;
+			elements[i].uvRect = new Rect(positions[i].x / textureWidth, 1f - (positions[i].y + size.y) / textureHeight, size.x / textureWidth, size.y / textureHeight);
 		}
-		_elements = all;
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for Futile's FButton: a sprite (and optional label) that takes touches inside its hit rect and signals press and release.
+// Stand-in for Futile's FButton: a sprite (and optional label) that takes touches inside its hit rect and signals release.
 using System;
 using UnityEngine;
 
@@ -7,39 +7,23 @@ public class FButton : FContainer, FSingleTouchableInterface
 	protected FSprite _sprite;
 	protected FLabel _label;
 	protected FAtlasElement _upElement;
+	// Null until SetElements: without a down element the sprite keeps its element while pressed.
 	protected FAtlasElement _downElement;
-	protected FAtlasElement _overElement;
-	protected bool _hasDownElement = false;
 	protected Color _upColor = Color.white;
 	protected Color _downColor = Color.white;
 	protected bool _hasColors = false;
 	protected bool _isTouchDown = false;
-	protected bool _isEnabled = true;
 	protected Rect _hitRect;
 	protected bool _hasHitRect = false;
 
 	// How far outside the hit rect a held touch may move and still count as on the button.
 	public float expansionAmount = 10f;
 
-	public event Action<FButton> SignalPress;
 	public event Action<FButton> SignalRelease;
-	public event Action<FButton> SignalReleaseOutside;
 
-	public FButton(string upElementName) : this(upElementName, null, null)
-	{
-	}
-
-	public FButton(string upElementName, string downElementName) : this(upElementName, downElementName, null)
-	{
-	}
-
-	// Without a down element the sprite keeps its element while pressed.
-	public FButton(string upElementName, string downElementName, string overElementName) : base()
+	public FButton(string upElementName) : base()
 	{
 		_upElement = Futile.atlasManager.GetElementWithName(upElementName);
-		_hasDownElement = downElementName != null;
-		_downElement = _hasDownElement ? Futile.atlasManager.GetElementWithName(downElementName) : _upElement;
-		_overElement = overElementName != null ? Futile.atlasManager.GetElementWithName(overElementName) : _upElement;
 		_sprite = new FSprite(_upElement);
 		AddChild(_sprite);
 		EnableSingleTouch();
@@ -47,16 +31,6 @@ public class FButton : FContainer, FSingleTouchableInterface
 
 	public FSprite sprite { get { return _sprite; } }
 	public FLabel label { get { return _label; } }
-
-	public bool isEnabled
-	{
-		get { return _isEnabled; }
-		set
-		{
-			_isEnabled = value;
-			if (!_isEnabled && _isTouchDown) ShowUp();
-		}
-	}
 
 	// The touch area in the button's space: the sprite's current bounds unless set.
 	public Rect hitRect
@@ -87,12 +61,11 @@ public class FButton : FContainer, FSingleTouchableInterface
 		return _label;
 	}
 
+	// There is no pointer to hover, so the over element is not used.
 	public void SetElements(string upElementName, string downElementName, string overElementName)
 	{
 		_upElement = Futile.atlasManager.GetElementWithName(upElementName);
 		_downElement = Futile.atlasManager.GetElementWithName(downElementName);
-		_overElement = Futile.atlasManager.GetElementWithName(overElementName);
-		_hasDownElement = true;
 		_sprite.element = _isTouchDown ? _downElement : _upElement;
 	}
 
@@ -107,37 +80,32 @@ public class FButton : FContainer, FSingleTouchableInterface
 
 	private bool IsInside(FTouch touch, float expansion)
 	{
-		Vector2 touchPos = GlobalToLocal(touch.position);
-		Rect rect = expansion != 0f ? hitRect.CloneWithExpansion(expansion) : hitRect;
-		return rect.Contains(touchPos);
+		return hitRect.CloneWithExpansion(expansion).Contains(GlobalToLocal(touch.position));
 	}
 
 	private void ShowDown()
 	{
 		_isTouchDown = true;
-		if (_hasDownElement) _sprite.element = _downElement;
+		if (_downElement != null) _sprite.element = _downElement;
 		if (_hasColors) _sprite.color = _downColor;
 	}
 
 	private void ShowUp()
 	{
 		_isTouchDown = false;
-		if (_hasDownElement) _sprite.element = _upElement;
+		if (_downElement != null) _sprite.element = _upElement;
 		if (_hasColors) _sprite.color = _upColor;
 	}
 
-	public virtual bool HandleSingleTouchBegan(FTouch touch)
+	public bool HandleSingleTouchBegan(FTouch touch)
 	{
-		if (!_isEnabled || !_isOnStage || !IsAncestryVisible()) return false;
-		if (!IsInside(touch, 0f)) return false;
+		if (!_isOnStage || !IsAncestryVisible() || !IsInside(touch, 0f)) return false;
 		ShowDown();
-		if (SignalPress != null) SignalPress(this);
 		return true;
 	}
 
-	public virtual void HandleSingleTouchMoved(FTouch touch)
+	public void HandleSingleTouchMoved(FTouch touch)
 	{
-		if (!_isEnabled) return;
 		if (IsInside(touch, expansionAmount))
 		{
 			if (!_isTouchDown) ShowDown();
@@ -148,34 +116,20 @@ public class FButton : FContainer, FSingleTouchableInterface
 		}
 	}
 
-	public virtual void HandleSingleTouchEnded(FTouch touch)
+	public void HandleSingleTouchEnded(FTouch touch)
 	{
 		ShowUp();
-		if (!_isEnabled) return;
-		if (IsInside(touch, expansionAmount))
-		{
-			if (SignalRelease != null) SignalRelease(this);
-		}
-		else
-		{
-			if (SignalReleaseOutside != null) SignalReleaseOutside(this);
-		}
+		if (IsInside(touch, expansionAmount) && SignalRelease != null) SignalRelease(this);
 	}
 
-	public virtual void HandleSingleTouchCanceled(FTouch touch)
+	public void HandleSingleTouchCanceled(FTouch touch)
 	{
 		ShowUp();
-		if (SignalReleaseOutside != null) SignalReleaseOutside(this);
 	}
 
 	public override void HandleRemovedFromStage()
 	{
 		if (_isTouchDown) ShowUp();
 		base.HandleRemovedFromStage();
-	}
-
-	public override string ToString()
-	{
-		return "FButton(" + (_sprite.element == null ? "" : _sprite.element.name) + ")";
 	}
 }

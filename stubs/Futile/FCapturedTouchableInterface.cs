@@ -1,5 +1,4 @@
-// Stand-in for Futile's FCapturedTouchableInterface: something that can capture a touch; higher touchPriority (drawn later) goes first.
+// Stand-in for Futile's FCapturedTouchableInterface: a marker the game's touch targets carry (FTouchManager orders targets by draw order).
 public interface FCapturedTouchableInterface
 {
-	int touchPriority { get; }
 }

@@ -5,10 +5,6 @@ public class FContainer : FNode
 {
 	protected List<FNode> _childNodes = new List<FNode>(5);
 
-	public FContainer() : base()
-	{
-	}
-
 	// Adds the node at the end (drawn last); a node already here moves to the end.
 	public void AddChild(FNode node)
 	{
@@ -18,16 +14,14 @@ public class FContainer : FNode
 	public void AddChildAtIndex(FNode node, int index)
 	{
 		if (node == null || node == this) return;
-		int oldIndex = _childNodes.IndexOf(node);
-		if (oldIndex >= 0)
+		if (_childNodes.Contains(node))
 		{
 			MoveChildToIndex(node, index);
 			return;
 		}
 		node.HandleAddedToContainer(this);
-		if (index < 0) index = 0;
-		if (index > _childNodes.Count) index = _childNodes.Count;
-		_childNodes.Insert(index, node);
+		_childNodes.Add(node);
+		MoveChildToIndex(node, index);
 		if (_isOnStage)
 		{
 			node.SetStage(_stage);
@@ -76,15 +70,13 @@ public class FContainer : FNode
 		if (index < 0) index = 0;
 		if (index > _childNodes.Count) index = _childNodes.Count;
 		_childNodes.Insert(index, node);
-		if (_isOnStage && _stage != null) _stage.HandleFacetsChanged();
 	}
 
-	internal void MoveChildNextTo(FNode node, FNode otherNode, bool after)
+	// Puts node just before otherNode (drawn under it).
+	internal void MoveChildBehind(FNode node, FNode otherNode)
 	{
 		if (!_childNodes.Remove(node)) return;
-		int index = _childNodes.IndexOf(otherNode);
-		_childNodes.Insert(after ? index + 1 : index, node);
-		if (_isOnStage && _stage != null) _stage.HandleFacetsChanged();
+		_childNodes.Insert(_childNodes.IndexOf(otherNode), node);
 	}
 
 	public override void HandleAddedToStage()
@@ -109,7 +101,7 @@ public class FContainer : FNode
 		}
 	}
 
-	// Children are redrawn after their container, so they take its matrix and alpha (and later depths).
+	// Children are redrawn after their container, so they take its matrix and alpha.
 	public override void Redraw(bool shouldForceDirty, bool shouldUpdateDepth)
 	{
 		bool wasMatrixDirty = _isMatrixDirty;

@@ -1,21 +1,12 @@
-// Stand-in for Futile's FDrawingSprite: a polyline drawn with pen moves (MoveTo, LineTo), one quad per segment in the line colour and thickness.
+// Stand-in for Futile's FDrawingSprite: a polyline drawn with pen moves (MoveTo, LineTo), one quad per segment in the line thickness; the line colour is the sprite's colour.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class FDrawingSprite : FSprite
 {
-	private class Segment
-	{
-		public Vector2 start;
-		public Vector2 end;
-		public float thickness;
-		public Color color;
-	}
-
-	private List<Segment> _segments = new List<Segment>();
+	private List<Vector2> _lineVertices = new List<Vector2>();
 	private Vector2 _pen;
 	private float _lineThickness = 1f;
-	private Color _lineColor = Color.white;
 
 	public FDrawingSprite(string elementName) : base(elementName)
 	{
@@ -24,7 +15,7 @@ public class FDrawingSprite : FSprite
 
 	public void SetLineColor(Color color)
 	{
-		_lineColor = color;
+		this.color = color;
 	}
 
 	public void SetLineThickness(float thickness)
@@ -37,41 +28,26 @@ public class FDrawingSprite : FSprite
 		_pen = new Vector2(x, y);
 	}
 
+	// The segment from the pen, as thick as the line is now.
 	public void LineTo(float x, float y)
 	{
-		Segment segment = new Segment();
-		segment.start = _pen;
-		segment.end = new Vector2(x, y);
-		segment.thickness = _lineThickness;
-		segment.color = _lineColor;
-		_segments.Add(segment);
-		_pen = segment.end;
-		Init(FFacetType.Quad, _element, _segments.Count);
+		Vector2 end = new Vector2(x, y);
+		Vector2 direction = (end - _pen).normalized;
+		Vector2 side = new Vector2(-direction.y, direction.x) * (_lineThickness * 0.5f);
+		_lineVertices.AddRange(new Vector2[] { _pen + side, end + side, end - side, _pen - side });
+		_pen = end;
+		Init(FFacetType.Quad, _element, _lineVertices.Count / 4);
 	}
 
-	public override void PopulateRenderLayer()
+	// Each segment's quad, with the whole element's uvs.
+	public override void UpdateLocalVertices()
 	{
-		if (_isOnStage && _firstFacetIndex != -1)
+		base.UpdateLocalVertices();
+		SetVertexCount(_lineVertices.Count);
+		for (int quad = 0; quad < _lineVertices.Count / 4; quad++)
 		{
-			_isMeshDirty = false;
-			int vertexIndex = _firstFacetIndex * 4;
-			foreach (Segment segment in _segments)
-			{
-				Vector2 direction = (segment.end - segment.start).normalized;
-				Vector2 side = new Vector2(-direction.y, direction.x) * (segment.thickness * 0.5f);
-				Color color = segment.color.CloneWithMultipliedAlpha(_concatenatedAlpha);
-				_concatenatedMatrix.ApplyVector3FromLocalVector2(ref _renderLayer.vertices[vertexIndex], segment.start + side, _meshZ);
-				_concatenatedMatrix.ApplyVector3FromLocalVector2(ref _renderLayer.vertices[vertexIndex + 1], segment.end + side, _meshZ);
-				_concatenatedMatrix.ApplyVector3FromLocalVector2(ref _renderLayer.vertices[vertexIndex + 2], segment.end - side, _meshZ);
-				_concatenatedMatrix.ApplyVector3FromLocalVector2(ref _renderLayer.vertices[vertexIndex + 3], segment.start - side, _meshZ);
-				_renderLayer.uvs[vertexIndex] = _element.uvTopLeft;
-				_renderLayer.uvs[vertexIndex + 1] = _element.uvTopRight;
-				_renderLayer.uvs[vertexIndex + 2] = _element.uvBottomRight;
-				_renderLayer.uvs[vertexIndex + 3] = _element.uvBottomLeft;
-				for (int i = 0; i < 4; i++) _renderLayer.colors[vertexIndex + i] = color;
-				vertexIndex += 4;
-			}
-			_renderLayer.HandleVertsChange();
+			SetQuad(quad, _textureRect, _element.uvRect);
 		}
+		_lineVertices.CopyTo(_localVertices);
 	}
 }

@@ -5,20 +5,8 @@ using UnityEngine;
 public class FLabel : FFacetNode
 {
 	protected FFont _font;
-	protected string _fontName;
 	protected string _text;
 	protected FTextParams _textParams;
-	protected Color _color = Futile.white;
-	protected Color _alphaColor = Futile.white;
-	protected float _anchorX = 0.5f;
-	protected float _anchorY = 0.5f;
-	protected FLabelAlignment _alignment = FLabelAlignment.Center;
-	protected Rect _textRect;
-	protected bool _isMeshDirty = false;
-
-	// Glyph quads in the label's space: four corners (top-left, top-right, bottom-right, bottom-left) per glyph.
-	private List<Vector2> _glyphVertices = new List<Vector2>();
-	private List<FAtlasElement> _glyphElements = new List<FAtlasElement>();
 
 	public FLabel(string fontName, string text) : this(fontName, text, new FTextParams())
 	{
@@ -26,12 +14,10 @@ public class FLabel : FFacetNode
 
 	public FLabel(string fontName, string text, FTextParams textParams) : base()
 	{
-		_fontName = fontName;
 		_font = Futile.atlasManager.GetFontWithName(fontName);
-		_textParams = textParams ?? new FTextParams();
+		_textParams = textParams;
 		_text = text ?? string.Empty;
-		Init(FFacetType.Quad, _font.atlas, 0);
-		CreateTextQuads();
+		UpdateLocalVertices();
 	}
 
 	public virtual string text
@@ -43,141 +29,50 @@ public class FLabel : FFacetNode
 			if (_text != newText)
 			{
 				_text = newText;
-				CreateTextQuads();
+				UpdateLocalVertices();
 			}
 		}
 	}
-
-	public FFont font { get { return _font; } }
 
 	// The text's bounds in the label's own space (before its scale), placed by the anchors.
-	public Rect textRect { get { return _textRect; } }
+	public Rect textRect { get { return _textureRect; } }
 
-	public float anchorX
+	// Lays the glyphs out line by line from the top, each line centred on the widest; the block's size gives textRect.
+	public override void UpdateLocalVertices()
 	{
-		get { return _anchorX; }
-		set { if (_anchorX != value) { _anchorX = value; CreateTextQuads(); } }
-	}
-
-	public float anchorY
-	{
-		get { return _anchorY; }
-		set { if (_anchorY != value) { _anchorY = value; CreateTextQuads(); } }
-	}
-
-	// How lines shorter than the widest one sit within the text's width.
-	public FLabelAlignment alignment
-	{
-		get { return _alignment; }
-		set { if (_alignment != value) { _alignment = value; CreateTextQuads(); } }
-	}
-
-	public virtual Color color
-	{
-		get { return _color; }
-		set
-		{
-			if (_color != value)
-			{
-				_color = value;
-				_isAlphaDirty = true;
-			}
-		}
-	}
-
-	// Lays the glyphs out line by line from the top; the block's size gives textRect.
-	protected void CreateTextQuads()
-	{
+		_areLocalVerticesDirty = false;
 		float lineHeight = _font.GetLineHeight(_textParams);
-		string[] lines = _text.Split('\n');
+		string[] lines = _text.Replace("\r", "").Split('\n');
 		float width = _font.GetTextWidth(_text, _textParams);
-		float height = lines.Length * lineHeight;
-		float left = -_anchorX * width;
-		float bottom = -_anchorY * height;
-		_textRect = new Rect(left, bottom, width, height);
+		SetTextureRect(width, lines.Length * lineHeight);
 
-		_glyphVertices.Clear();
-		_glyphElements.Clear();
+		List<FAtlasElement> glyphs = new List<FAtlasElement>();
+		List<Rect> glyphRects = new List<Rect>();
 		for (int lineIndex = 0; lineIndex < lines.Length; lineIndex++)
 		{
-			string line = lines[lineIndex].Replace("\r", "");
-			float lineWidth = _font.GetTextWidth(line, _textParams);
-			float penX = left + _font.offsetX;
-			if (_alignment == FLabelAlignment.Center) penX += (width - lineWidth) * 0.5f;
-			else if (_alignment == FLabelAlignment.Right) penX += width - lineWidth;
-			float top = bottom + height - lineIndex * lineHeight + _font.offsetY;
-			foreach (char c in line)
+			float penX = _textureRect.xMin + _font.offsetX + (width - _font.GetTextWidth(lines[lineIndex], _textParams)) * 0.5f;
+			float top = _textureRect.yMax - lineIndex * lineHeight + _font.offsetY;
+			foreach (char c in lines[lineIndex])
 			{
-				float advance = _font.GetCharWidth(c);
 				FAtlasElement glyph = _font.GetElementForChar(c);
 				if (glyph != null)
 				{
-					_glyphElements.Add(glyph);
-					_glyphVertices.Add(new Vector2(penX, top));
-					_glyphVertices.Add(new Vector2(penX + glyph.sourceSize.x, top));
-					_glyphVertices.Add(new Vector2(penX + glyph.sourceSize.x, top - glyph.sourceSize.y));
-					_glyphVertices.Add(new Vector2(penX, top - glyph.sourceSize.y));
+					glyphs.Add(glyph);
+					glyphRects.Add(new Rect(penX, top - glyph.sourceSize.y, glyph.sourceSize.x, glyph.sourceSize.y));
 				}
-				penX += advance + _textParams.kerningOffset;
+				penX += _font.GetCharWidth(c);
 			}
 		}
 
-		if (_glyphElements.Count != _numberOfFacetsNeeded)
+		if (glyphs.Count != _numberOfFacetsNeeded)
 		{
-			Init(FFacetType.Quad, _font.atlas, _glyphElements.Count);
+			Init(FFacetType.Quad, null, glyphs.Count);
+		}
+		SetVertexCount(glyphs.Count * 4);
+		for (int i = 0; i < glyphs.Count; i++)
+		{
+			SetQuad(i, glyphRects[i], glyphs[i].uvRect);
 		}
 		_isMeshDirty = true;
-	}
-
-	public override void Redraw(bool shouldForceDirty, bool shouldUpdateDepth)
-	{
-		bool wasMatrixDirty = _isMatrixDirty;
-		bool wasAlphaDirty = _isAlphaDirty;
-
-		UpdateDepthMatrixAlpha(shouldForceDirty, shouldUpdateDepth);
-
-		if (shouldUpdateDepth) UpdateFacets();
-
-		if (wasMatrixDirty || shouldForceDirty || shouldUpdateDepth) _isMeshDirty = true;
-
-		if (wasAlphaDirty || shouldForceDirty)
-		{
-			_isMeshDirty = true;
-			_color.ApplyMultipliedAlpha(ref _alphaColor, _concatenatedAlpha);
-		}
-
-		if (_isMeshDirty) PopulateRenderLayer();
-	}
-
-	public override void PopulateRenderLayer()
-	{
-		if (_isOnStage && _firstFacetIndex != -1)
-		{
-			_isMeshDirty = false;
-			Vector3[] vertices = _renderLayer.vertices;
-			Vector2[] uvs = _renderLayer.uvs;
-			Color[] colors = _renderLayer.colors;
-			int vertexIndex = _firstFacetIndex * 4;
-			for (int i = 0; i < _glyphElements.Count; i++)
-			{
-				FAtlasElement glyph = _glyphElements[i];
-				for (int corner = 0; corner < 4; corner++)
-				{
-					_concatenatedMatrix.ApplyVector3FromLocalVector2(ref vertices[vertexIndex + corner], _glyphVertices[i * 4 + corner], _meshZ);
-					colors[vertexIndex + corner] = _alphaColor;
-				}
-				uvs[vertexIndex] = glyph.uvTopLeft;
-				uvs[vertexIndex + 1] = glyph.uvTopRight;
-				uvs[vertexIndex + 2] = glyph.uvBottomRight;
-				uvs[vertexIndex + 3] = glyph.uvBottomLeft;
-				vertexIndex += 4;
-			}
-			_renderLayer.HandleVertsChange();
-		}
-	}
-
-	public override string ToString()
-	{
-		return "FLabel(" + _text + ")";
 	}
 }

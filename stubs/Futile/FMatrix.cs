@@ -10,11 +10,6 @@ public class FMatrix
 	public float tx = 0f;
 	public float ty = 0f;
 
-	public void Identity()
-	{
-		a = 1f; b = 0f; c = 0f; d = 1f; tx = 0f; ty = 0f;
-	}
-
 	public void CopyValues(FMatrix other)
 	{
 		a = other.a; b = other.b; c = other.c; d = other.d; tx = other.tx; ty = other.ty;

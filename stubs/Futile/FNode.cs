@@ -17,7 +17,6 @@ public class FNode
 	protected float _concatenatedAlpha = 1f;
 	protected FMatrix _matrix = new FMatrix();
 	protected FMatrix _concatenatedMatrix = new FMatrix();
-	protected int _depth = 0;
 
 	protected bool _isOnStage = false;
 	protected FStage _stage = null;
@@ -28,11 +27,6 @@ public class FNode
 	private Action _updateHandler = null;
 	private bool _isUpdateHandlerAdded = false;
 	private bool _isSingleTouchEnabled = false;
-	private bool _isSingleTouchRegistered = false;
-
-	public FNode()
-	{
-	}
 
 	public float x { get { return _x; } set { _x = value; _isMatrixDirty = true; } }
 	public float y { get { return _y; } set { _y = value; _isMatrixDirty = true; } }
@@ -47,12 +41,12 @@ public class FNode
 		set { _scaleX = value; _scaleY = value; _isMatrixDirty = true; }
 	}
 
-	public virtual float alpha
+	public float alpha
 	{
 		get { return _alpha; }
 		set
 		{
-			float newAlpha = Math.Max(0f, Math.Min(1f, value));
+			float newAlpha = Mathf.Clamp01(value);
 			if (_alpha != newAlpha)
 			{
 				_alpha = newAlpha;
@@ -78,9 +72,6 @@ public class FNode
 	public FStage stage { get { return _stage; } }
 	public bool isOnStage { get { return _isOnStage; } }
 
-	// Touch order: the touch manager tries nodes drawn later first.
-	public int touchPriority { get { return Futile.touchManager == null ? -1 : Futile.touchManager.GetDrawOrder(this); } }
-
 	// True when this node and every container up to its stage is visible.
 	public bool IsAncestryVisible()
 	{
@@ -91,21 +82,15 @@ public class FNode
 		return true;
 	}
 
-	// This node's transform in its container's space.
-	public FMatrix GetLocalMatrix()
+	// This node's transform all the way up (through its stage's own transform), computed now.
+	private FMatrix GetGlobalMatrix()
 	{
 		FMatrix matrix = new FMatrix();
-		matrix.SetScaleThenRotate(_x, _y, _scaleX, _scaleY, _rotation);
-		return matrix;
-	}
-
-	// This node's transform all the way up (through its stage's own transform), computed now.
-	public FMatrix GetGlobalMatrix()
-	{
-		FMatrix matrix = GetLocalMatrix();
-		for (FNode node = _container; node != null; node = node._container)
+		for (FNode node = this; node != null; node = node._container)
 		{
-			matrix.ConcatAndCopyValues(node.GetLocalMatrix(), matrix);
+			FMatrix local = new FMatrix();
+			local.SetScaleThenRotate(node._x, node._y, node._scaleX, node._scaleY, node._rotation);
+			matrix.ConcatAndCopyValues(local, matrix);
 		}
 		return matrix;
 	}
@@ -153,12 +138,9 @@ public class FNode
 		}
 		if (_isSingleTouchEnabled)
 		{
-			RegisterSingleTouch();
+			Futile.touchManager.AddCapturedTouchTarget((FSingleTouchableInterface)this);
 		}
-		if (_stage != null)
-		{
-			_stage.HandleFacetsChanged();
-		}
+		_stage.HandleFacetsChanged();
 	}
 
 	public virtual void HandleRemovedFromStage()
@@ -169,11 +151,7 @@ public class FNode
 			Futile.instance.SignalUpdate -= _updateHandler;
 			_isUpdateHandlerAdded = false;
 		}
-		UnregisterSingleTouch();
-		if (_stage != null)
-		{
-			_stage.HandleFacetsChanged();
-		}
+		Futile.touchManager.RemoveCapturedTouchTarget(this as FSingleTouchableInterface);
 	}
 
 	// Called by the container once HandleRemovedFromStage has run all the way down.
@@ -204,7 +182,7 @@ public class FNode
 	public void MoveBehindOtherNode(FNode otherNode)
 	{
 		if (_container == null || otherNode == null || otherNode == this || otherNode._container != _container) return;
-		_container.MoveChildNextTo(this, otherNode, false);
+		_container.MoveChildBehind(this, otherNode);
 	}
 
 	// One update handler per node, called through Futile.instance.SignalUpdate only while the node is on a stage.
@@ -233,47 +211,24 @@ public class FNode
 	public void EnableSingleTouch()
 	{
 		_isSingleTouchEnabled = true;
-		if (_isOnStage) RegisterSingleTouch();
+		if (_isOnStage) Futile.touchManager.AddCapturedTouchTarget((FSingleTouchableInterface)this);
 	}
 
 	public void DisableSingleTouch()
 	{
 		_isSingleTouchEnabled = false;
-		UnregisterSingleTouch();
+		Futile.touchManager.RemoveCapturedTouchTarget((FSingleTouchableInterface)this);
 	}
 
-	private void RegisterSingleTouch()
-	{
-		FSingleTouchableInterface touchable = this as FSingleTouchableInterface;
-		if (touchable != null && !_isSingleTouchRegistered && Futile.touchManager != null)
-		{
-			Futile.touchManager.AddCapturedTouchTarget(touchable);
-			_isSingleTouchRegistered = true;
-		}
-	}
-
-	private void UnregisterSingleTouch()
-	{
-		if (_isSingleTouchRegistered)
-		{
-			Futile.touchManager.RemoveCapturedTouchTarget(this as FSingleTouchableInterface);
-			_isSingleTouchRegistered = false;
-		}
-	}
-
-	// Called once a frame by the stage; shouldForceDirty recomputes matrix and alpha, shouldUpdateDepth reassigns draw order.
+	// Called once a frame by the stage; shouldForceDirty recomputes matrix and alpha, shouldUpdateDepth gives facet nodes their facets again.
 	public virtual void Redraw(bool shouldForceDirty, bool shouldUpdateDepth)
 	{
 		UpdateDepthMatrixAlpha(shouldForceDirty, shouldUpdateDepth);
 	}
 
+	// Nodes have no depth here (nothing is drawn), so only matrix and alpha are updated.
 	protected void UpdateDepthMatrixAlpha(bool shouldForceDirty, bool shouldUpdateDepth)
 	{
-		if (shouldUpdateDepth && _stage != null)
-		{
-			_depth = _stage.nextNodeDepth++;
-		}
-
 		if (_isMatrixDirty || shouldForceDirty)
 		{
 			_isMatrixDirty = false;

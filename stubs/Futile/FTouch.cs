@@ -3,9 +3,5 @@ using UnityEngine;
 
 public class FTouch
 {
-	public int fingerId;
 	public Vector2 position;
-	public Vector2 deltaPosition;
-	public TouchPhase phase;
-	public int tapCount;
 }

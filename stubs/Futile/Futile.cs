@@ -36,32 +36,21 @@ public class Futile : MonoBehaviour
 	// Screen size in points (the host's pixels here), the white element and the default stage.
 	public void Init(float width, float height)
 	{
-		instance = this;
 		screen = new FScreen(width, height);
 		atlasManager = new FAtlasManager();
-		List<FAtlasElement> whiteElements = new List<FAtlasElement>();
 		whiteElement = new FAtlasElement("Futile_White", 16f, 16f);
-		whiteElements.Add(whiteElement);
-		atlasManager.AddAtlas("Futile_White", null, whiteElements);
+		new FAtlas(new List<FAtlasElement> { whiteElement });
 		touchManager = new FTouchManager();
 		stages = new List<FStage>();
 		stage = new FStage("Futile.stage");
 		AddStage(stage);
-		_delayedCallbacks.Clear();
-
-		GameObject cameraObject = new GameObject("FCamera");
-		camera = cameraObject.AddComponent<Camera>();
-		camera.orthographic = true;
-		camera.orthographicSize = height * 0.5f;
-		camera.backgroundColor = Color.black;
-
+		camera = new GameObject("FCamera").AddComponent<Camera>();
 		_isInited = true;
 	}
 
 	// Stages draw (and take touches) in list order: the default stage first, the last added on top.
 	public static void AddStage(FStage stageToAdd)
 	{
-		stages.Remove(stageToAdd);
 		stages.Add(stageToAdd);
 	}
 
@@ -99,7 +88,7 @@ public class Futile : MonoBehaviour
 	{
 		if (!_isInited) return;
 
-		foreach (FStage stageToDraw in stages.ToArray())
+		foreach (FStage stageToDraw in stages)
 		{
 			stageToDraw.Redraw();
 		}

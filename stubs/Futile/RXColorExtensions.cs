@@ -1,4 +1,4 @@
-// Stand-in for Futile's colour extension: a colour with its alpha multiplied by an inherited alpha.
+// Stand-in for Futile's colour extension: writes a colour with its alpha multiplied by an inherited alpha.
 using UnityEngine;
 
 public static class RXColorExtensions
@@ -10,10 +10,5 @@ public static class RXColorExtensions
 		target.g = color.g;
 		target.b = color.b;
 		target.a = color.a * alpha;
-	}
-
-	public static Color CloneWithMultipliedAlpha(this Color color, float alpha)
-	{
-		return new Color(color.r, color.g, color.b, color.a * alpha);
 	}
 }

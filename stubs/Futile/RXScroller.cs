@@ -7,9 +7,9 @@ public class RXScroller
 	private const float SPRING = 0.25f;
 	private const float OUTSIDE_RESISTANCE = 0.5f;
 
-	public float boundsMin;
 	public float boundsMax;
 
+	private float _boundsMin;
 	private float _pos;
 	private float _speed;
 	private bool _isDragging;
@@ -19,7 +19,7 @@ public class RXScroller
 
 	public RXScroller(float pos, float boundsMin, float boundsMax)
 	{
-		this.boundsMin = Mathf.Min(boundsMin, boundsMax);
+		_boundsMin = Mathf.Min(boundsMin, boundsMax);
 		this.boundsMax = Mathf.Max(boundsMin, boundsMax);
 		_pos = pos;
 		_previousPos = pos;
@@ -53,7 +53,7 @@ public class RXScroller
 		if (!_isDragging) return;
 		float pos = _dragStartPos - (touchPos - _dragStartTouch);
 		// Past a bound the content follows the finger only half as far.
-		if (pos < boundsMin) pos = boundsMin - (boundsMin - pos) * OUTSIDE_RESISTANCE;
+		if (pos < _boundsMin) pos = _boundsMin - (_boundsMin - pos) * OUTSIDE_RESISTANCE;
 		else if (pos > boundsMax) pos = boundsMax + (pos - boundsMax) * OUTSIDE_RESISTANCE;
 		_pos = pos;
 	}
@@ -79,11 +79,11 @@ public class RXScroller
 		_pos += _speed;
 		_speed *= FRICTION;
 
-		if (_pos < boundsMin)
+		if (_pos < _boundsMin)
 		{
 			_speed *= 0.5f;
-			_pos += (boundsMin - _pos) * SPRING;
-			if (boundsMin - _pos < 0.5f) { _pos = boundsMin; _speed = Mathf.Max(0f, _speed); }
+			_pos += (_boundsMin - _pos) * SPRING;
+			if (_boundsMin - _pos < 0.5f) { _pos = _boundsMin; _speed = Mathf.Max(0f, _speed); }
 		}
 		else if (_pos > boundsMax)
 		{

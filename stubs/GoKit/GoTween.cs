@@ -5,11 +5,10 @@ using GoKit;
 
 public class GoTween
 {
-	private const BindingFlags _flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
 	private object _target;
 	private float _duration;
 	private TweenConfig _config;
+	private PropertyInfo[] _properties;
 	private float _elapsed;
 	private float[] _startValues;
 
@@ -19,10 +18,7 @@ public class GoTween
 		_duration = duration;
 		_config = config;
 		// An unknown property fails here, where the tween is made.
-		foreach (string name in config.propertyNames)
-		{
-			GetValue(name);
-		}
+		_properties = config.propertyNames.ConvertAll(FindProperty).ToArray();
 	}
 
 	// Returns true once the tween has ended on its target values.
@@ -37,85 +33,37 @@ public class GoTween
 		// Start values are read when the delay is over.
 		if (_startValues == null)
 		{
-			_startValues = new float[_config.propertyNames.Count];
-			for (int i = 0; i < _startValues.Length; i++)
-			{
-				_startValues[i] = GetValue(_config.propertyNames[i]);
-			}
+			_startValues = Array.ConvertAll(_properties, property => (float)property.GetValue(_target));
 		}
 
 		float t = _duration > 0f ? (_elapsed - _config.delay) / _duration : 1f;
 		bool done = t >= 1f;
-		for (int i = 0; i < _startValues.Length; i++)
+		for (int i = 0; i < _properties.Length; i++)
 		{
 			float end = _config.endValues[i];
 			float value = done ? end : _startValues[i] + (end - _startValues[i]) * Ease(_config.easeType, t);
-			SetValue(_config.propertyNames[i], value);
+			_properties[i].SetValue(_target, value);
 		}
 
 		if (done && _config.removeWhenDone)
 		{
-			FNode node = _target as FNode;
-			if (node != null)
-			{
-				node.RemoveFromContainer();
-			}
+			((FNode)_target).RemoveFromContainer();
 		}
 		return done;
 	}
 
-	private float GetValue(string name)
-	{
-		PropertyInfo property = FindProperty(name);
-		if (property != null)
-		{
-			return (float)property.GetValue(_target, null);
-		}
-		FieldInfo field = FindField(name);
-		if (field != null)
-		{
-			return (float)field.GetValue(_target);
-		}
-		throw new ArgumentException("GoKit: " + _target.GetType().Name + " has no float property or field '" + name + "'");
-	}
-
-	private void SetValue(string name, float value)
-	{
-		PropertyInfo property = FindProperty(name);
-		if (property != null)
-		{
-			property.SetValue(_target, value, null);
-		}
-		else
-		{
-			FindField(name).SetValue(_target, value);
-		}
-	}
-
+	// The most derived float property of that name.
 	private PropertyInfo FindProperty(string name)
 	{
 		for (Type type = _target.GetType(); type != null; type = type.BaseType)
 		{
-			PropertyInfo property = type.GetProperty(name, _flags | BindingFlags.DeclaredOnly);
-			if (property != null && property.PropertyType == typeof(float) && property.CanRead && property.CanWrite)
+			PropertyInfo property = type.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly);
+			if (property != null && property.PropertyType == typeof(float))
 			{
 				return property;
 			}
 		}
-		return null;
-	}
-
-	private FieldInfo FindField(string name)
-	{
-		for (Type type = _target.GetType(); type != null; type = type.BaseType)
-		{
-			FieldInfo field = type.GetField(name, _flags | BindingFlags.DeclaredOnly);
-			if (field != null && field.FieldType == typeof(float))
-			{
-				return field;
-			}
-		}
-		return null;
+		throw new ArgumentException("GoKit: " + _target.GetType().Name + " has no float property '" + name + "'");
 	}
 
 	private static float Ease(EaseType easeType, float t)

@@ -3,20 +3,16 @@ namespace GooglePlayGames.BasicApi
 {
 	public enum LeaderboardStart
 	{
-		TopScores = 1,
-		PlayerCentered = 2
+		PlayerCentered
 	}
 
 	public enum LeaderboardCollection
 	{
-		Public = 1,
-		Social = 2
+		Social
 	}
 
 	public enum LeaderboardTimeSpan
 	{
-		Daily = 1,
-		Weekly = 2,
-		AllTime = 3
+		AllTime
 	}
 }

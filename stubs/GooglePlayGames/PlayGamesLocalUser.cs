@@ -31,7 +31,6 @@ namespace GooglePlayGames
 		public bool authenticated { get { return _authenticated; } }
 		public string userName { get { return "Player"; } }
 		public string id { get { return "local_player"; } }
-		public bool isFriend { get { return false; } }
 
 		// Counts the frames' time, then answers once and goes away.
 		private class SignInScreen : MonoBehaviour

@@ -10,8 +10,6 @@ namespace GooglePlayGames
 {
 	public class PlayGamesPlatform : ISocialPlatform
 	{
-		private static PlayGamesPlatform _instance;
-
 		private PlayGamesLocalUser _localUser = new PlayGamesLocalUser();
 		// Best score of the local player on each leaderboard.
 		private Dictionary<string, long> _bestScores = new Dictionary<string, long>();
@@ -19,17 +17,7 @@ namespace GooglePlayGames
 
 		public static bool DebugLogEnabled { get; set; }
 
-		public static PlayGamesPlatform Instance
-		{
-			get
-			{
-				if (_instance == null)
-				{
-					_instance = new PlayGamesPlatform();
-				}
-				return _instance;
-			}
-		}
+		public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
 
 		public static PlayGamesPlatform Activate()
 		{
@@ -92,8 +80,8 @@ namespace GooglePlayGames
 			long best;
 			if (_bestScores.TryGetValue(leaderboardId, out best))
 			{
-				data.PlayerScore = new PlayGamesScore(leaderboardId, _localUser.id, best, 1);
-				data.Scores = rowCount > 0 ? new IScore[] { data.PlayerScore } : new IScore[0];
+				data.PlayerScore = new PlayGamesScore(_localUser.id, best, 1);
+				data.Scores = new IScore[] { data.PlayerScore };
 			}
 			else
 			{
@@ -120,11 +108,6 @@ namespace GooglePlayGames
 				+ string.Concat(_achievementProgress.Where(p => p.Value >= 100.0).Select(p => " " + p.Key)));
 		}
 
-		public void ShowLeaderboardUI()
-		{
-			ShowLeaderboardUI(null);
-		}
-
 		public void ShowLeaderboardUI(string leaderboardId)
 		{
 			if (!_localUser.authenticated)
@@ -132,15 +115,14 @@ namespace GooglePlayGames
 				Console.WriteLine("[leaderboard] leaderboard UI not shown: not signed in");
 				return;
 			}
-			string shown = leaderboardId ?? "all leaderboards";
 			long best;
-			if (leaderboardId != null && _bestScores.TryGetValue(leaderboardId, out best))
+			if (_bestScores.TryGetValue(leaderboardId, out best))
 			{
-				Console.WriteLine("[leaderboard] leaderboard UI " + shown + ": 1. " + _localUser.userName + " " + best);
+				Console.WriteLine("[leaderboard] leaderboard UI " + leaderboardId + ": 1. " + _localUser.userName + " " + best);
 			}
 			else
 			{
-				Console.WriteLine("[leaderboard] leaderboard UI " + shown + ": no scores");
+				Console.WriteLine("[leaderboard] leaderboard UI " + leaderboardId + ": no scores");
 			}
 		}
 

@@ -5,16 +5,14 @@ namespace GooglePlayGames
 {
 	public class PlayGamesScore : IScore
 	{
-		public PlayGamesScore(string leaderboardID, string userID, long value, int rank)
+		public PlayGamesScore(string userID, long value, int rank)
 		{
-			this.leaderboardID = leaderboardID;
 			this.userID = userID;
 			this.value = value;
 			this.rank = rank;
 		}
 
-		public string leaderboardID { get; set; }
-		public long value { get; set; }
+		public long value { get; private set; }
 		public string formattedValue { get { return value.ToString(); } }
 		public string userID { get; private set; }
 		public int rank { get; private set; }

@@ -11,7 +11,7 @@ namespace JsonFx.Json
 		// The returned dictionary is written as a JSON object.
 		public abstract Dictionary<string, object> WriteJson(Type type, object value);
 
-		// The values read back are string, bool, null, long (whole numbers), double, Dictionary<string, object> or object[].
+		// The object read back holds plain values: string, bool, null, long (whole numbers) or double.
 		public abstract object ReadJson(Type type, Dictionary<string, object> value);
 	}
 }

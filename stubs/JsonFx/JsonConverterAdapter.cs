@@ -1,6 +1,5 @@
 // Part of the JsonFx stand-in: hands a JsonFx JsonConverter to Newtonsoft.Json, which does the real work.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -31,22 +30,7 @@ namespace JsonFx.Json
 			{
 				return existingValue;
 			}
-			return _converter.ReadJson(objectType, (Dictionary<string, object>)Plain(JObject.Load(reader)));
-		}
-
-		private static object Plain(JToken token)
-		{
-			switch (token.Type)
-			{
-				case JTokenType.Object:
-					return ((JObject)token).Properties().ToDictionary(p => p.Name, p => Plain(p.Value));
-				case JTokenType.Array:
-					return token.Select(Plain).ToArray();
-				case JTokenType.Null:
-					return null;
-				default:
-					return ((JValue)token).Value;
-			}
+			return _converter.ReadJson(objectType, JObject.Load(reader).Properties().ToDictionary(p => p.Name, p => ((JValue)p.Value).Value));
 		}
 	}
 }

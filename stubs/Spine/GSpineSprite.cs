@@ -6,7 +6,6 @@ public class GSpineSprite : FSprite
 {
 	private Spine.SkeletonData _data;
 	private Spine.Skeleton _skeleton;
-	private string _skin;
 	private string _animation;
 	private bool _loop;
 	private float _time;
@@ -28,9 +27,9 @@ public class GSpineSprite : FSprite
 		get { return _skeleton; }
 	}
 
+	// Skins are not drawn here.
 	public void SetSkin(string skinName)
 	{
-		_skin = skinName;
 	}
 
 	public void Play(string animationName, bool loop)
@@ -101,11 +100,6 @@ public class GSpineSprite : FSprite
 			// A finished animation holds its last pose.
 			_time = duration;
 		}
-	}
-
-	public override string ToString()
-	{
-		return "GSpineSprite(" + (_element == null ? "" : _element.name) + " " + _skin + ": " + _animation + ")";
 	}
 
 	private void CheckAnimation(string animationName)

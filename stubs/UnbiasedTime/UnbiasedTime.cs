@@ -3,19 +3,7 @@ using System;
 
 public class UnbiasedTime
 {
-	private static UnbiasedTime _instance;
-
-	public static UnbiasedTime Instance
-	{
-		get
-		{
-			if (_instance == null)
-			{
-				_instance = new UnbiasedTime();
-			}
-			return _instance;
-		}
-	}
+	public static UnbiasedTime Instance { get; } = new UnbiasedTime();
 
 	public DateTime Now()
 	{

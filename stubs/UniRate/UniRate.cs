@@ -5,28 +5,16 @@ public class UniRate
 {
 	public delegate bool ShouldUniRatePromptForRatingDelegate();
 
-	private static UniRate _instance;
-
-	public string messageTitle = string.Empty;
-	public string message = string.Empty;
-	public string rateButtonLabel = string.Empty;
-	public string cancelButtonLabel = string.Empty;
-	public string remindButtonLabel = string.Empty;
+	public string messageTitle;
+	public string message;
+	public string rateButtonLabel;
+	public string cancelButtonLabel;
+	public string remindButtonLabel;
 	public bool declinedThisVersion;
 
 	public event ShouldUniRatePromptForRatingDelegate ShouldUniRatePromptForRating;
 
-	public static UniRate Instance
-	{
-		get
-		{
-			if (_instance == null)
-			{
-				_instance = new UniRate();
-			}
-			return _instance;
-		}
-	}
+	public static UniRate Instance { get; } = new UniRate();
 
 	public void LogEvent(bool canPromptForRating)
 	{

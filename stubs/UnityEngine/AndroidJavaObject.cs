@@ -1,10 +1,9 @@
 // Stand-in for Unity's AndroidJavaObject: there is no Android here, so each call prints "[android] ..." and returns a default.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		protected readonly string className;
 
@@ -19,23 +18,14 @@ namespace UnityEngine
 
 		public void Call(string methodName, params object[] args) { Print(className + "." + methodName, args); }
 		public T Call<T>(string methodName, params object[] args) { Print(className + "." + methodName, args); return default(T); }
-		public void CallStatic(string methodName, params object[] args) { Print(className + "." + methodName, args); }
 		public T CallStatic<T>(string methodName, params object[] args) { Print(className + "." + methodName, args); return default(T); }
-		public T Get<T>(string fieldName) { Print(className + "." + fieldName, null); return default(T); }
 		public T GetStatic<T>(string fieldName) { Print(className + "." + fieldName, null); return default(T); }
-		public void Set<T>(string fieldName, T value) { Print(className + "." + fieldName + " = " + Format(value), null); }
-		public void SetStatic<T>(string fieldName, T value) { Print(className + "." + fieldName + " = " + Format(value), null); }
-
-		public void Dispose() { }
 
 		public override string ToString() { return className; }
 
 		static void Print(string what, object[] args)
 		{
-			if (args == null) { Console.WriteLine("[android] " + what); return; }
-			List<string> parts = new List<string>();
-			foreach (object arg in args) parts.Add(Format(arg));
-			Console.WriteLine("[android] " + what + "(" + string.Join(", ", parts) + ")");
+			Console.WriteLine("[android] " + what + (args == null ? "" : "(" + string.Join(", ", Array.ConvertAll(args, Format)) + ")"));
 		}
 
 		static string Format(object value)
@@ -43,7 +33,7 @@ namespace UnityEngine
 			if (value == null) return "null";
 			if (value is string) return "\"" + value + "\"";
 			if (value is bool) return (bool)value ? "true" : "false";
-			return Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+			return value.ToString();
 		}
 	}
 }

@@ -8,6 +8,5 @@ namespace UnityEngine
 		public static void Log(object message) { Console.Error.WriteLine("[log] " + message); }
 		public static void LogWarning(object message) { Console.Error.WriteLine("[log] warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("[log] error: " + message); }
-		public static void LogException(Exception exception) { Console.Error.WriteLine("[log] exception: " + exception); }
 	}
 }

@@ -9,9 +9,9 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		public const string FileName = "PlayerPrefs.txt";
+		const string FileName = "PlayerPrefs.txt";
 
-		// key -> value (int, float or string); file lines are "key<TAB>type<TAB>value" with \ \t \n \r escaped.
+		// key -> value (int or string); file lines are "key<TAB>type<TAB>value" with \ \t \n \r escaped.
 		static Dictionary<string, object> _values;
 
 		static Dictionary<string, object> Values
@@ -25,42 +25,32 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue)
+		public static int GetInt(string key)
 		{
 			object value;
-			return Values.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
+			Values.TryGetValue(key, out value);
+			return value is int ? (int)value : 0;
 		}
 
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue)
+		public static string GetString(string key)
 		{
 			object value;
-			return Values.TryGetValue(key, out value) && value is float ? (float)value : defaultValue;
-		}
-
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue)
-		{
-			object value;
-			return Values.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
+			Values.TryGetValue(key, out value);
+			return value as string ?? "";
 		}
 
 		public static void SetInt(string key, int value) { Values[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
 
 		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		public static void Save()
 		{
 			StringBuilder text = new StringBuilder();
 			foreach (KeyValuePair<string, object> pair in Values)
 			{
-				string type = pair.Value is int ? "int" : pair.Value is float ? "float" : "string";
-				string value = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
-				text.Append(Escape(pair.Key)).Append('\t').Append(type).Append('\t').Append(Escape(value)).Append('\n');
+				string type = pair.Value is int ? "int" : "string";
+				text.Append(Escape(pair.Key)).Append('\t').Append(type).Append('\t').Append(Escape(Convert.ToString(pair.Value, CultureInfo.InvariantCulture))).Append('\n');
 			}
 			File.WriteAllText(FileName, text.ToString());
 		}
@@ -79,7 +69,6 @@ namespace UnityEngine
 				string key = Unescape(parts[0]);
 				string value = Unescape(parts[2]);
 				if (parts[1] == "int") _values[key] = int.Parse(value, CultureInfo.InvariantCulture);
-				else if (parts[1] == "float") _values[key] = float.Parse(value, CultureInfo.InvariantCulture);
 				else _values[key] = value;
 			}
 		}

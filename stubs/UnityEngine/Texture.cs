@@ -1,9 +1,7 @@
-// Stand-in for Unity's Texture: an image's size (no pixels are kept).
+// Stand-in for Unity's Texture: an image (no pixels are kept).
 namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
 	}
 }

@@ -1,12 +1,7 @@
-// Stand-in for Unity's Texture2D: a blank image of a given size.
+// Stand-in for Unity's Texture2D: an image (no pixels are kept).
 namespace UnityEngine
 {
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
 	}
 }

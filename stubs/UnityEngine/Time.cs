@@ -6,9 +6,5 @@ namespace UnityEngine
 		public static float deltaTime = 1f / 60f;
 		public static float time = 0f;
 		public static float fixedDeltaTime = 0.02f;
-		public static float timeScale = 1f;
-		public static int frameCount = 0;
-		public static float realtimeSinceStartup { get { return time; } }
-		public static float unscaledDeltaTime { get { return deltaTime; } }
 	}
 }

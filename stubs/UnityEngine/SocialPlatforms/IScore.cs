@@ -3,10 +3,6 @@ namespace UnityEngine.SocialPlatforms
 {
 	public interface IScore
 	{
-		string leaderboardID { get; set; }
-		long value { get; set; }
-		string formattedValue { get; }
 		string userID { get; }
-		int rank { get; }
 	}
 }

@@ -10,6 +10,5 @@ namespace UnityEngine.SocialPlatforms
 		void ReportProgress(string achievementID, double progress, Action<bool> callback);
 		void LoadUsers(string[] userIDs, Action<IUserProfile[]> callback);
 		void ShowAchievementsUI();
-		void ShowLeaderboardUI();
 	}
 }
