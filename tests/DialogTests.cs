@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -8,53 +6,20 @@ public class DialogTests
 	// Robin Hood and Tiroller unlocked; Ninja (the bonus character) first, as the game lists it.
 	const string ROSTER = "Characters\tstring\t[{\"characterId\":\"Ninja\"},{\"characterId\":\"Robin Hood\",\"unlocked\":true},{\"characterId\":\"Tiroller\",\"unlocked\":true}]\n";
 
-	static string Seeded(string lines)
-	{
-		string folder = Path.Combine(Path.GetTempPath(), "swing-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
-		File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), "Last_version_played\tint\t11\n" + lines);
-		return folder;
-	}
-
-	static string Saves(GameRun run)
-	{
-		return File.ReadAllText(Path.Combine(run.folder, "PlayerPrefs.txt"));
-	}
-
-	// The n-th (from 0) screen line starting so, as "x y".
-	static string Nth(GameRun run, string start, int n)
-	{
-		foreach(string line in run.screen.Split('\n'))
-		{
-			if(line.StartsWith(start) && n-- == 0)
-			{
-				Match m = Regex.Match(line, @"\((-?\d+), (-?\d+)\)$");
-				return m.Groups[1].Value + " " + m.Groups[2].Value;
-			}
-		}
-		throw new Exception("not on screen: " + start + "\n" + run.screen);
-	}
-
 	static string Last(GameRun run, string start)
 	{
-		return Nth(run, start, Regex.Matches(run.screen, "^" + Regex.Escape(start), RegexOptions.Multiline).Count - 1);
+		return run.Where(start, Regex.Matches(run.screen, "^" + Regex.Escape(start), RegexOptions.Multiline).Count - 1);
 	}
 
 	static int Record(GameRun run, string characterId)
 	{
-		return int.Parse(Regex.Match(Saves(run), "\"characterId\":\"" + characterId + "\"[^}]*\"record\":(\\d+)").Groups[1].Value);
-	}
-
-	static string Round(GameRun run, string startButton)
-	{
-		run.Tap(startButton, 2);
-		return run.Do("down 0 0", "wait 1", "up", "wait 2", "down 0 0", "wait 3.5", "up", "wait 7");
+		return int.Parse(Regex.Match(run.Saves(), "\"characterId\":\"" + characterId + "\"[^}]*\"record\":(\\d+)").Groups[1].Value);
 	}
 
 	[Fact]
 	public void CharactersDialogPicksTheNextRoundsPlayer()
 	{
-		using(GameRun run = new GameRun(Seeded(ROSTER)))
+		using(GameRun run = new GameRun(GameRun.Seeded(ROSTER)))
 		{
 			run.Do("wait 2");
 			run.Tap("button Button_Characters", 1);
@@ -63,30 +28,32 @@ public class DialogTests
 			// The bonus character's button opens the page, unlocks it and makes it active.
 			Assert.Contains("[url] https://www.facebook.com/", run.Tap("button Button_Red_Small"));
 			Assert.Contains("label \"Unlocked 3/55\"", run.screen);
-			Assert.Contains("\"activeCharacter\":\"Ninja\"", Saves(run));
+			Assert.Contains("\"activeCharacter\":\"Ninja\"", run.Saves());
 
 			run.Tap("button Checkbox_Off");
 			Assert.Contains("button Checkbox_On", run.screen);
-			Assert.Contains("\"randomizeCharacter\":true", Saves(run));
+			Assert.Contains("\"randomizeCharacter\":true", run.Saves());
 			run.Tap("button Checkbox_On");
-			Assert.Contains("\"randomizeCharacter\":false", Saves(run));
+			Assert.Contains("\"randomizeCharacter\":false", run.Saves());
 
 			// Cells: Ninja, then Robin Hood, Tiroller...
-			run.Do("tap " + Nth(run, "sprite Character_Preview", 2), "wait 0.5");
+			run.Do("tap " + run.Where("sprite Character_Preview", 2), "wait 0.5");
 			run.Tap("button Button_Close", 1);
 			Assert.DoesNotContain("Button_Close", run.screen);
-			Round(run, "button Button_Play");
+			run.Tap("button Button_Play", 2);
+			run.Round();
 			Assert.Equal(2, Record(run, "Tiroller"));
 			Assert.Equal(0, Record(run, "Robin Hood"));
 
 			// From the game-over menu: scroll, pick Robin Hood, key escape closes.
 			run.Tap("button Button_Characters", 1);
-			string before = Nth(run, "label \"Unlocked", 0);
+			string before = run.Where("label \"Unlocked", 0);
 			run.Do("down 0 0", "move 0 50", "move 0 100", "up", "wait 1");
-			Assert.Equal(int.Parse(before.Split(' ')[1]) + 100, int.Parse(Nth(run, "label \"Unlocked", 0).Split(' ')[1]));
-			run.Do("tap " + Nth(run, "sprite Character_Preview", 1), "wait 0.5", "key escape", "wait 1");
+			Assert.Equal(int.Parse(before.Split(' ')[1]) + 100, int.Parse(run.Where("label \"Unlocked", 0).Split(' ')[1]));
+			run.Do("tap " + run.Where("sprite Character_Preview", 1), "wait 0.5", "key escape", "wait 1");
 			Assert.DoesNotContain("Button_Close", run.screen);
-			Round(run, "button Button_Replay");
+			run.Tap("button Button_Replay", 2);
+			run.Round();
 			Assert.Equal(2, Record(run, "Robin Hood"));
 		}
 	}
@@ -94,14 +61,14 @@ public class DialogTests
 	[Fact]
 	public void SettingsDialogButtons()
 	{
-		string folder = Seeded("");
+		string folder = GameRun.Seeded("");
 		using(GameRun run = new GameRun(folder))
 		{
 			run.Do("wait 2");
 			run.Tap("button Button_Settings", 1);
 			run.Tap("button Checkbox_On");
 			Assert.Contains("button Checkbox_Off", run.screen);
-			Assert.Contains("\"soundFxOn\":false", Saves(run));
+			Assert.Contains("\"soundFxOn\":false", run.Saves());
 
 			string output = run.Tap("button Button_Red \"Leaderboards\"");
 			Assert.Contains("[leaderboard]", output);
@@ -135,15 +102,15 @@ public class DialogTests
 	[Fact]
 	public void ALockedCharacterCannotBeChosen()
 	{
-		using(GameRun run = new GameRun(Seeded(ROSTER)))
+		using(GameRun run = new GameRun(GameRun.Seeded(ROSTER)))
 		{
 			run.Do("wait 2");
 			run.Tap("button Button_Characters", 1);
-			string selected = Nth(run, "sprite Character_Select", 0);
+			string selected = run.Where("sprite Character_Select", 0);
 			// The fourth cell (American Footballer) is locked.
-			run.Do("tap " + Nth(run, "sprite Character_Preview", 3), "wait 0.5");
-			Assert.Equal(selected, Nth(run, "sprite Character_Select", 0));
-			Assert.DoesNotContain("\"activeCharacter\":\"American Footballer\"", Saves(run));
+			run.Do("tap " + run.Where("sprite Character_Preview", 3), "wait 0.5");
+			Assert.Equal(selected, run.Where("sprite Character_Select", 0));
+			Assert.DoesNotContain("\"activeCharacter\":\"American Footballer\"", run.Saves());
 		}
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text.RegularExpressions;
 using Xunit;
 
 // The game-over menu's extra button: free gift, rewarded video, to-go and the interstitial beside them.
@@ -9,11 +8,7 @@ public class ExtraButtonTests
 	// A folder holding the current save version, the given Stats fields and, if given, a FreeGift save.
 	static string Seed(string stats, string freeGift = null)
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "swing-extra-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
-		File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), "Stats\tstring\t{" + stats + "}\nLast_version_played\tint\t11\n" +
-			(freeGift == null ? "" : "FreeGift\tstring\t" + freeGift + "\n"));
-		return folder;
+		return GameRun.Seeded("Stats\tstring\t{" + stats + "}\n" + (freeGift == null ? "" : "FreeGift\tstring\t" + freeGift + "\n"));
 	}
 
 	// A FreeGift save waiting for its second gift, due in the given seconds, its countdown last shown so long ago.
@@ -21,17 +16,6 @@ public class ExtraButtonTests
 	{
 		return "{\"state\":\"Waiting\",\"nrOfGiftsClaimed\":1,\"nextGiftTime\":{\"Ticks\":" + DateTime.Now.AddSeconds(secondsToGift).Ticks +
 			"},\"lastTimeTheWaitTimeWasDisplayed\":{\"Ticks\":" + DateTime.Now.AddSeconds(-secondsSinceShown).Ticks + "}}";
-	}
-
-	// One landing on the sweet spot (+2 and a diamond), then a walk off the back; returns what was printed up to the game-over menu.
-	static string PlayRound(GameRun run)
-	{
-		return run.Do("wait 2", "down 0 0", "wait 1", "up", "wait 2", "down 0 0", "wait 3.5", "up", "wait 7");
-	}
-
-	static string Saved(string folder, string key)
-	{
-		return Regex.Match(File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt")), "^" + key + "\tstring\t(.*)$", RegexOptions.Multiline).Groups[1].Value;
 	}
 
 	[Fact]
@@ -42,21 +26,21 @@ public class ExtraButtonTests
 		using(GameRun run = new GameRun(folder))
 		{
 			run.Do("wait 2");
-			run.Tap("button Button_Play");
-			PlayRound(run);
+			run.Tap("button Button_Play", 2);
+			run.Round();
 			Assert.Contains("label \"Best score: 2\"", run.screen);
 			Assert.Contains("label \"Free\"", run.screen);
 			Assert.Contains("[sound] Drumroll", run.Tap("button Button_Round", 3));
 			Assert.Contains("label \"+100\"", run.screen);
 			Assert.Contains("label \"101\"", run.screen);
-			Assert.Contains("\"diamondsBalance\":101,", Saved(folder, "Stats"));
+			Assert.Contains("\"diamondsBalance\":101,", run.Saved("Stats"));
 
 			// The 100 diamonds ask for the Unlock button first; the round after shows the 2-minute countdown.
-			run.Tap("button Button_Replay");
-			PlayRound(run);
+			run.Tap("button Button_Replay", 2);
+			run.Round();
 			Assert.Contains("sprite New_Character", run.screen);
-			run.Tap("button Button_Replay");
-			PlayRound(run);
+			run.Tap("button Button_Replay", 2);
+			run.Round();
 			Assert.Contains("sprite Gift", run.screen);
 			Assert.Matches("label \"0:01:\\d\\d\"", run.screen);
 		}
@@ -69,20 +53,20 @@ public class ExtraButtonTests
 		using(GameRun run = new GameRun())
 		{
 			run.Do("wait 2");
-			run.Tap("button Button_Play");
-			PlayRound(run);
+			run.Tap("button Button_Play", 2);
+			run.Round();
 			// The gift offered (and left) in the first two rounds gives way to the video in the third.
 			for(int round = 2; round <= 3; round++)
 			{
-				run.Tap("button Button_Replay");
-				PlayRound(run);
+				run.Tap("button Button_Replay", 2);
+				run.Round();
 			}
 			Assert.Contains("label \"Earn\"", run.screen);
 			Assert.Contains("sprite Watch", run.screen);
 			Assert.Contains("[ad] rewarded video", run.Tap("button Button_Round", 2));
 			Assert.Contains("label \"+20\"", run.screen);
 			Assert.Contains("label \"23\"", run.screen);
-			string stats = Saved(run.folder, "Stats");
+			string stats = run.Saved("Stats");
 			Assert.Contains("\"diamondsBalance\":23,", stats);
 			Assert.Contains("\"nextIncentivizedAdCount\":4,\"nextInterstitialAdCount\":5,\"incenticizedAdsWatched\":1,", stats);
 		}
@@ -95,12 +79,12 @@ public class ExtraButtonTests
 		using(GameRun run = new GameRun(folder))
 		{
 			run.Do("wait 2");
-			run.Tap("button Button_Play");
-			PlayRound(run);
+			run.Tap("button Button_Play", 2);
+			run.Round();
 			Assert.Contains("label \"45/100\"", run.screen);
 			// 46 is in the same ten as the 45 shown.
-			run.Tap("button Button_Replay");
-			PlayRound(run);
+			run.Tap("button Button_Replay", 2);
+			run.Round();
 			Assert.Contains("label \"46\"", run.screen);
 			Assert.DoesNotContain("/100", run.screen);
 		}
@@ -113,17 +97,17 @@ public class ExtraButtonTests
 		using(GameRun run = new GameRun())
 		{
 			run.Do("wait 2");
-			run.Tap("button Button_Play");
+			run.Tap("button Button_Play", 2);
 			// Round 3 runs the counter out but offers the video; round 4 has none.
 			for(int round = 1; round <= 4; round++)
 			{
 				if(round > 1)
 				{
-					run.Tap("button Button_Replay");
+					run.Tap("button Button_Replay", 2);
 				}
-				Assert.Equal(round == 4, PlayRound(run).Contains("[ad] interstitial"));
+				Assert.Equal(round == 4, run.Round().Contains("[ad] interstitial"));
 			}
-			Assert.Contains("\"nextInterstitialAdCount\":5,", Saved(run.folder, "Stats"));
+			Assert.Contains("\"nextInterstitialAdCount\":5,", run.Saved("Stats"));
 		}
 	}
 
@@ -139,8 +123,8 @@ public class ExtraButtonTests
 		using(GameRun run = new GameRun(folder))
 		{
 			run.Do("wait 2");
-			run.Tap("button Button_Play");
-			PlayRound(run);
+			run.Tap("button Button_Play", 2);
+			run.Round();
 			Assert.True(run.screen.Contains(shown), rule + "\n" + run.screen);
 		}
 		Directory.Delete(folder, true);

@@ -14,8 +14,7 @@ public class GameRun : IDisposable
 
 	public GameRun(string folder = null, bool signedIn = false)
 	{
-		this.folder = folder ?? Path.Combine(Path.GetTempPath(), "swing-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(this.folder);
+		this.folder = folder ?? NewFolder();
 		ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + typeof(Program).Assembly.Location + "\"");
 		info.WorkingDirectory = this.folder;
 		info.RedirectStandardInput = true;
@@ -25,6 +24,39 @@ public class GameRun : IDisposable
 		_process = Process.Start(info);
 		_process.ErrorDataReceived += delegate {};
 		_process.BeginErrorReadLine();
+	}
+
+	static string NewFolder()
+	{
+		string folder = Path.Combine(Path.GetTempPath(), "swing-test-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(folder);
+		return folder;
+	}
+
+	// A new folder whose saves hold the current save version and the given PlayerPrefs lines (key, type, value by tabs).
+	public static string Seeded(string lines)
+	{
+		string folder = NewFolder();
+		File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), "Last_version_played\tint\t11\n" + lines);
+		return folder;
+	}
+
+	public string Saves()
+	{
+		return File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt"));
+	}
+
+	// The JSON saved under a key.
+	public string Saved(string key)
+	{
+		return Regex.Match(Saves(), "^" + key + "\tstring\t(.*)$", RegexOptions.Multiline).Groups[1].Value;
+	}
+
+	// With the player at the edge: a one second hold lands the round's first swing on its sweet spot (+2 and a diamond),
+	// then a long hold walks off the back; returns what was printed up to the game-over menu.
+	public string Round(float endWait = 7)
+	{
+		return Do("down 0 0", "wait 1", "up", "wait 2", "down 0 0", "wait 3.5", "up", "wait " + endWait);
 	}
 
 	// Types the commands, then `screen`; returns all that was printed, and keeps the screen part.
@@ -56,11 +88,12 @@ public class GameRun : IDisposable
 		return Do("tap " + Where(start), "wait " + wait);
 	}
 
-	public string Where(string start)
+	// Where the n-th line of the last screen that starts so stands, as "x y".
+	public string Where(string start, int n = 0)
 	{
 		foreach(string line in screen.Split('\n'))
 		{
-			if(line.StartsWith(start))
+			if(line.StartsWith(start) && n-- == 0)
 			{
 				Match m = Regex.Match(line, @"\((-?\d+), (-?\d+)\)$");
 				return m.Groups[1].Value + " " + m.Groups[2].Value;

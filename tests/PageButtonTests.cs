@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Xunit;
 
@@ -7,17 +6,8 @@ public class PageButtonTests
 	// No free gift, video or interstitial due, so the game-over extra button is free for Facebook or Rate.
 	static string Seeded(string stats)
 	{
-		string folder = Path.Combine(Path.GetTempPath(), "swing-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
-		File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), "Last_version_played\tint\t11\nFreeGift\tstring\t{\"state\":\"Opened\"}\n" +
+		return GameRun.Seeded("FreeGift\tstring\t{\"state\":\"Opened\"}\n" +
 			"Stats\tstring\t{" + stats + ",\"nextIncentivizedAdCount\":10,\"nextInterstitialAdCount\":10}\n");
-		return folder;
-	}
-
-	static string Round(GameRun run, string startButton)
-	{
-		run.Tap(startButton, 2);
-		return run.Do("down 0 0", "wait 1", "up", "wait 2", "down 0 0", "wait 3.5", "up", "wait 7");
 	}
 
 	[Fact]
@@ -30,7 +20,8 @@ public class PageButtonTests
 			Assert.Contains("[url] https://twitter.com/", run.Tap("button Button_Twitter"));
 			Assert.Contains("[url] https://www.facebook.com/", run.Tap("button Button_Like"));
 			// The rate prompt is asked for after game over.
-			Assert.Contains("[rate] ", Round(run, "button Button_Play"));
+			run.Tap("button Button_Play", 2);
+			Assert.Contains("[rate] ", run.Round());
 			Assert.Contains("[url] https://www.facebook.com/", run.Tap("button Button_Round_Red"));
 		}
 		string file = Path.Combine(folder, "PlayerPrefs.txt");
@@ -39,7 +30,8 @@ public class PageButtonTests
 		{
 			run.Do("wait 2");
 			// The Rate button stands in for the prompt.
-			Assert.DoesNotContain("[rate] ", Round(run, "button Button_Play"));
+			run.Tap("button Button_Play", 2);
+			Assert.DoesNotContain("[rate] ", run.Round());
 			Assert.Contains("[url] https://play.google.com/", run.Tap("button Button_Round_Red"));
 		}
 	}
@@ -50,10 +42,12 @@ public class PageButtonTests
 		using(GameRun run = new GameRun(Seeded("\"gamesPlayed\":4,\"rateButtonNeeded\":true")))
 		{
 			run.Do("wait 2");
-			Round(run, "button Button_Play");
+			run.Tap("button Button_Play", 2);
+			run.Round();
 			Assert.Contains("[url] https://play.google.com/", run.Tap("button Button_Round_Red"));
-			Assert.Contains("\"rateButtonNeeded\":false", File.ReadAllText(Path.Combine(run.folder, "PlayerPrefs.txt")));
-			Round(run, "button Button_Replay");
+			Assert.Contains("\"rateButtonNeeded\":false", run.Saves());
+			run.Tap("button Button_Replay", 2);
+			run.Round();
 			Assert.Contains("button Button_Replay", run.screen);
 			Assert.DoesNotContain("Button_Round_Red", run.screen);
 		}

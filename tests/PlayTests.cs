@@ -9,11 +9,6 @@ public class PlayTests
 	const string WalkOff = "down 0 0\nwait 2\nup\nwait 6";
 	const string Crash = "down 0 0\nwait 0.1\nup\nwait 8";
 
-	static string Saves(GameRun run)
-	{
-		return File.ReadAllText(Path.Combine(run.folder, "PlayerPrefs.txt"));
-	}
-
 	[Fact]
 	public void ARoundLandsScoresCollectsAndEndsInTheGameOverMenu()
 	{
@@ -33,7 +28,7 @@ public class PlayTests
 			Assert.Contains("label \"2\" (0, 59)", run.screen);
 			Assert.Contains("label \"Best score: 2\"", run.screen);
 			Assert.Contains("button Button_Replay", run.screen);
-			string saves = Saves(run);
+			string saves = run.Saves();
 			Assert.Contains("\"scoreRecord\":2,", saves);
 			Assert.Contains("\"gamesPlayed\":1,\"walkedOffBackTotal\":1,\"diamondsBalance\":1,", saves);
 			Assert.Matches("\"characterId\":\"Robin Hood\"[^}]*\"record\":2,", saves);
@@ -57,7 +52,7 @@ public class PlayTests
 			Assert.Contains("label \"0\" (0, 59)", run.screen);
 			Assert.Contains("label \"Best score: 2\"", run.screen);
 			// A worse round keeps the character's record.
-			Assert.Matches("\"characterId\":\"Robin Hood\"[^}]*\"record\":2,", Saves(run));
+			Assert.Matches("\"characterId\":\"Robin Hood\"[^}]*\"record\":2,", run.Saves());
 			run.Tap("button Button_Home", 2);
 			Assert.Contains("button Button_Play", run.screen);
 			Assert.Contains("label \"Best score: 2\"", run.screen);
@@ -121,9 +116,9 @@ public class PlayTests
 			run.Do(Land, WalkOff);
 			run.Tap("button Button_Red \"Share\"", 2);
 			run.Do("pause", "resume");
-			Assert.Contains("\"scoreSessionRecord\":2,", Saves(run));
+			Assert.Contains("\"scoreSessionRecord\":2,", run.Saves());
 			run.Do("pause", "resume");
-			Assert.Contains("\"scoreSessionRecord\":0,", Saves(run));
+			Assert.Contains("\"scoreSessionRecord\":0,", run.Saves());
 		}
 	}
 }

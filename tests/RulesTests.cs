@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game's support rules, run in this process. Every in-process test lives in this class (one at a time),
+// The game's support rules, run in this process. Every in-process test that saves lives in this class (one at a time),
 // so the shared singletons and the working folder that PlayerPrefs writes into are not used by two at once.
 public class RulesTests
 {

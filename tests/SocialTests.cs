@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -7,30 +6,20 @@ using Xunit;
 // A round: the first swing lands on the sweet spot (score 2), the next long hold walks off the back ("Whoops").
 public class SocialTests
 {
-	const string Round = "down 0 0\nwait 1\nup\nwait 2\ndown 0 0\nwait 3.5\nup\nwait 6";
-
-	static string Seeded(string stats)
-	{
-		string folder = Path.Combine(Path.GetTempPath(), "swing-test-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
-		File.WriteAllText(Path.Combine(folder, "PlayerPrefs.txt"), "Stats\tstring\t" + stats + "\nLast_version_played\tint\t11\n");
-		return folder;
-	}
-
 	static string Play(GameRun run)
 	{
-		return run.Tap("button Button_Play", 2) + run.Do(Round);
+		return run.Tap("button Button_Play", 2) + run.Round(6);
 	}
 
 	[Fact]
 	public void AchievementsShowLocallyWithTheMessageBarAndOnThePlatformWhenSignedIn()
 	{
-		string folder = Seeded("{\"gamesPlayed\":4}");
+		string folder = GameRun.Seeded("Stats\tstring\t{\"gamesPlayed\":4}\n");
 		using(GameRun run = new GameRun(folder))
 		{
 			run.Do("wait 2");
 			run.Tap("button Button_Play", 2);
-			run.Do(Round.Replace("wait 6", "wait 1"));
+			run.Round(1);
 			Assert.Contains("label \"Achievement unlocked!\"", run.screen);
 			Assert.Contains("label \"Play 5 games\"", run.screen);
 			run.Do("wait 5");
@@ -105,7 +94,7 @@ public class SocialTests
 			// Within three minutes a new round does not load them again.
 			printed = run.Tap("button Button_Replay", 2);
 			Assert.DoesNotContain("scores loaded", printed);
-			run.Do(Round);
+			run.Round(6);
 			run.Tap("button Button_Home", 2);
 			run.Tap("button Button_Settings", 1);
 			printed = run.Tap("button Button_Red \"Leaderboards\"", 1);
@@ -118,12 +107,12 @@ public class SocialTests
 	[Fact]
 	public void AScoreThatFailedToPostIsSentWithTheNextLowerScoreThenForgotten()
 	{
-		string folder = Seeded("{\"scoreFailedToReport\":50}");
+		string folder = GameRun.Seeded("Stats\tstring\t{\"scoreFailedToReport\":50}\n");
 		using(GameRun run = new GameRun(folder, true))
 		{
 			run.Do("wait 2");
 			Assert.Contains("[leaderboard] score 50 posted", Play(run));
-			Assert.Contains("\"scoreFailedToReport\":0,", File.ReadAllText(Path.Combine(folder, "PlayerPrefs.txt")));
+			Assert.Contains("\"scoreFailedToReport\":0,", run.Saves());
 		}
 		Directory.Delete(folder, true);
 	}
@@ -136,7 +125,7 @@ public class SocialTests
 			run.Do("wait 2");
 			string printed = Play(run);
 			run.Tap("button Button_Replay", 2);
-			printed += run.Do(Round);
+			printed += run.Round(6);
 			Assert.Single(Regex.Matches(printed, "ACHIEVEMENT_ID_SWING_WHOOPS progress 100"));
 		}
 	}
