@@ -125,10 +125,6 @@ public class SocialManager
 		AndroidJavaObject chooser = intentClass.CallStatic<AndroidJavaObject>("createChooser", intent, TextManager.GetInstance().GetText("SHARE"));
 		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-		// Without a running Android player there is no activity to show the chooser.
-		if(activity != null)
-		{
-			activity.Call("startActivity", chooser);
-		}
+		activity.Call("startActivity", chooser);
 	}
 }

@@ -61,6 +61,8 @@ public class SocialTests
 			Assert.Contains("sprite Progress", run.screen);
 			printed = run.Do("wait 2");
 			Assert.Contains("putExtra(\"android.intent.extra.TEXT\", \"I scored 2 in Swing! Can you beat me?\")", printed);
+			Assert.Contains("putExtra(\"android.intent.extra.STREAM\", android.net.Uri.parse(\"file://", printed);
+			Assert.Contains("currentActivity.startActivity(android.content.Intent.createChooser(", printed);
 			Assert.DoesNotContain("sprite Progress", run.screen);
 			// The game-over menu is back and answers.
 			run.Tap("button Button_Replay", 2);

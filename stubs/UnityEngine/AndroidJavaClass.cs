@@ -1,4 +1,4 @@
-// Stand-in for Unity's AndroidJavaClass: a Java class handle whose static calls print "[android] ..." and return defaults.
+// Stand-in for Unity's AndroidJavaClass: a Java class handle whose static calls print "[android] ..." as AndroidJavaObject's do.
 namespace UnityEngine
 {
 	public class AndroidJavaClass : AndroidJavaObject

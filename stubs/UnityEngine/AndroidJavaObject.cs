@@ -1,4 +1,5 @@
-// Stand-in for Unity's AndroidJavaObject: there is no Android here, so each call prints "[android] ..." and returns a default.
+// Stand-in for Unity's AndroidJavaObject: there is no Android here, so each call prints "[android] ..."; a result that is a Java object
+// comes back as an AndroidJavaObject that prints as the call it came from, other results as their defaults.
 using System;
 
 namespace UnityEngine
@@ -13,19 +14,26 @@ namespace UnityEngine
 			Print("new " + className, args);
 		}
 
-		// Used by AndroidJavaClass, which prints nothing on creation.
+		// Used by AndroidJavaClass and for results, which print nothing on creation.
 		protected AndroidJavaObject(string className, bool quiet) { this.className = className; }
 
 		public void Call(string methodName, params object[] args) { Print(className + "." + methodName, args); }
-		public T Call<T>(string methodName, params object[] args) { Print(className + "." + methodName, args); return default(T); }
-		public T CallStatic<T>(string methodName, params object[] args) { Print(className + "." + methodName, args); return default(T); }
-		public T GetStatic<T>(string fieldName) { Print(className + "." + fieldName, null); return default(T); }
+		public T Call<T>(string methodName, params object[] args) { return Result<T>(Print(className + "." + methodName, args)); }
+		public T CallStatic<T>(string methodName, params object[] args) { return Result<T>(Print(className + "." + methodName, args)); }
+		public T GetStatic<T>(string fieldName) { return Result<T>(Print(className + "." + fieldName, null)); }
 
 		public override string ToString() { return className; }
 
-		static void Print(string what, object[] args)
+		static T Result<T>(string call)
 		{
-			Console.WriteLine("[android] " + what + (args == null ? "" : "(" + string.Join(", ", Array.ConvertAll(args, Format)) + ")"));
+			return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(call, true) : default(T);
+		}
+
+		static string Print(string what, object[] args)
+		{
+			string call = what + (args == null ? "" : "(" + string.Join(", ", Array.ConvertAll(args, Format)) + ")");
+			Console.WriteLine("[android] " + call);
+			return call;
 		}
 
 		static string Format(object value)
