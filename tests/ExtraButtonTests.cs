@@ -25,8 +25,7 @@ public class ExtraButtonTests
 		string folder = Seed("\"nextIncentivizedAdCount\":9");
 		using(GameRun run = new GameRun(folder))
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Round();
 			Assert.Contains("label \"Best score: 2\"", run.screen);
 			Assert.Contains("label \"Free\"", run.screen);
@@ -52,8 +51,7 @@ public class ExtraButtonTests
 	{
 		using(GameRun run = new GameRun())
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Round();
 			// The gift offered (and left) in the first two rounds gives way to the video in the third.
 			for(int round = 2; round <= 3; round++)
@@ -78,8 +76,7 @@ public class ExtraButtonTests
 		string folder = Seed("\"diamondsBalance\":44,\"lastToGoDisplayedAt\":38", Waiting(3000, 0));
 		using(GameRun run = new GameRun(folder))
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Round();
 			Assert.Contains("label \"45/100\"", run.screen);
 			// 46 is in the same ten as the 45 shown.
@@ -96,8 +93,7 @@ public class ExtraButtonTests
 	{
 		using(GameRun run = new GameRun())
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			// Round 3 runs the counter out but offers the video; round 4 has none.
 			for(int round = 1; round <= 4; round++)
 			{
@@ -122,8 +118,7 @@ public class ExtraButtonTests
 		string folder = Seed(stats, gift == "due" ? Waiting(-1, 60) : gift == "running" ? Waiting(3000, 200) : null);
 		using(GameRun run = new GameRun(folder))
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Round();
 			Assert.True(run.screen.Contains(shown), rule + "\n" + run.screen);
 		}

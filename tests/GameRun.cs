@@ -52,6 +52,12 @@ public class GameRun : IDisposable
 		return Regex.Match(Saves(), "^" + key + "\tstring\t(.*)$", RegexOptions.Multiline).Groups[1].Value;
 	}
 
+	// Waits out the loading page and taps Play.
+	public string Play()
+	{
+		return Do("wait 2") + Tap("button Button_Play", 2);
+	}
+
 	// With the player at the edge: a one second hold lands the round's first swing on its sweet spot (+2 and a diamond),
 	// then a long hold walks off the back; returns what was printed up to the game-over menu.
 	public string Round(float endWait = 7)

@@ -41,8 +41,7 @@ public class PageButtonTests
 	{
 		using(GameRun run = new GameRun(Seeded("\"gamesPlayed\":4,\"rateButtonNeeded\":true")))
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Round();
 			Assert.Contains("[url] https://play.google.com/", run.Tap("button Button_Round_Red"));
 			Assert.Contains("\"rateButtonNeeded\":false", run.Saves());

@@ -14,8 +14,7 @@ public class PlayTests
 	{
 		using(GameRun run = new GameRun())
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			string printed = run.Do(Land);
 			Assert.Contains("[sound] Sweetspot", printed);
 			Assert.Contains("[sound] Collect", printed);
@@ -41,8 +40,7 @@ public class PlayTests
 	{
 		using(GameRun run = new GameRun())
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Do(Land, WalkOff);
 			run.Tap("button Button_Replay", 2);
 			Assert.DoesNotContain("button Button_Replay", run.screen);
@@ -68,8 +66,7 @@ public class PlayTests
 		using(GameRun run = new GameRun())
 		{
 			folder = run.folder;
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Do(Land, WalkOff);
 		}
 		using(GameRun run = new GameRun(folder))
@@ -94,8 +91,7 @@ public class PlayTests
 	{
 		using(GameRun run = new GameRun())
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			Assert.Contains("label \"Hold to rope the corner, release\"", run.screen);
 			run.Do(Land);
 			Assert.DoesNotContain("Hold to rope", run.screen);
@@ -111,8 +107,7 @@ public class PlayTests
 	{
 		using(GameRun run = new GameRun(null, true))
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Do(Land, WalkOff);
 			run.Tap("button Button_Red \"Share\"", 2);
 			run.Do("pause", "resume");

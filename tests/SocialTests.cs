@@ -17,8 +17,7 @@ public class SocialTests
 		string folder = GameRun.Seeded("Stats\tstring\t{\"gamesPlayed\":4}\n");
 		using(GameRun run = new GameRun(folder))
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Round(1);
 			Assert.Contains("label \"Achievement unlocked!\"", run.screen);
 			Assert.Contains("label \"Play 5 games\"", run.screen);

@@ -18,8 +18,7 @@ public class UnlockTests
 		string name;
 		using(GameRun run = new GameRun(folder))
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Round();
 			run.Tap("button Button_Round_Red_Blink", 2);
 			name = Regex.Match(run.screen, "label \"(.+) joins the game!\"").Groups[1].Value;
@@ -51,8 +50,7 @@ public class UnlockTests
 		string folder = Seed("\"unlockButtonNeeded\":true,\"ignoredUnlockButtons\":1");
 		using(GameRun run = new GameRun(folder))
 		{
-			run.Do("wait 2");
-			run.Tap("button Button_Play", 2);
+			run.Play();
 			run.Round();
 			Assert.Contains("label \"You have 151 diamonds.\"", run.screen);
 			run.Tap("button Button_Red \"Unlock 100\"", 2);

@@ -31,34 +31,27 @@ namespace GooglePlayGames
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
 			Log("ReportScore " + score + " " + board);
-			bool success = _localUser.authenticated;
-			if (success)
-			{
-				long best;
-				if (!_bestScores.TryGetValue(board, out best) || score > best)
-				{
-					_bestScores[board] = score;
-				}
-				Console.WriteLine("[leaderboard] score " + score + " posted to " + board);
-			}
-			if (callback != null)
-			{
-				callback(success);
-			}
+			Report(_bestScores, board, score, "[leaderboard] score " + score + " posted to " + board, callback);
 		}
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			Log("ReportProgress " + achievementID + " " + progress);
+			Report(_achievementProgress, achievementID, progress, "[social] achievement " + achievementID + " progress " + progress, callback);
+		}
+
+		// Keeps the higher value when signed in, prints the line, and answers the callback.
+		private void Report<T>(Dictionary<string, T> kept, string key, T value, string line, Action<bool> callback) where T : IComparable<T>
+		{
 			bool success = _localUser.authenticated;
 			if (success)
 			{
-				double old;
-				if (!_achievementProgress.TryGetValue(achievementID, out old) || progress > old)
+				T old;
+				if (!kept.TryGetValue(key, out old) || value.CompareTo(old) > 0)
 				{
-					_achievementProgress[achievementID] = progress;
+					kept[key] = value;
 				}
-				Console.WriteLine("[social] achievement " + achievementID + " progress " + progress);
+				Console.WriteLine(line);
 			}
 			if (callback != null)
 			{
