@@ -76,10 +76,9 @@ public class AdsManager
 
 			Debug.LogError("------------ Show Full");
 
-			retVal = true;
+			retVal = GalriTraUtils.THIS.isFullLoaded;
 
-			// The method still returns true and resets the counter to 5 when isFullLoaded is false
-			// and nothing is shown.
+			// The counter still resets to 5 when isFullLoaded is false and nothing is shown.
 			Stats.instance.nextInterstitialAdCount = 5;
 		}
 
@@ -132,7 +131,7 @@ public class AdsManager
 			
 			Debug.LogError("------------ Show Video");
 
-			retVal = true;
+			retVal = GalriTraUtils.THIS.isVideoLoaded;
 
 			// The listener is attached only after the show call is made, so any callback that
 			// arrives before this line is not seen here.

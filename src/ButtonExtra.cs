@@ -273,6 +273,7 @@ public class ButtonExtra : FButtonScale {
 		{
 			// Resetting keeps the wobble rotation below at zero while blinking is off.
 			_blinkProgress = 0;
+			sprite.element = _normalElement;
 		}
 
 

@@ -70,7 +70,7 @@ public class CharacterView : FSpacer
 
 		_waveTimer -= time;
 
-		if(_waveTimer < 0)
+		if(_waveTimer <= 0)
 		{
 			_player.Wave();
 			// The next wave comes 3 to 10 seconds later.
@@ -80,7 +80,7 @@ public class CharacterView : FSpacer
 
 	public void Select()
 	{
-		// Zeroing the timer makes the character wave on the next update with positive time.
+		// Zeroing the timer makes the character wave on the next update.
 		_waveTimer = 0;
 	}
 		

@@ -184,6 +184,9 @@ public class Dialog : FContainer {
 		    // Instant jumps straight to the end, so Opened or Closed fires on this same update.
 		    case DialogAnimations.Instant:
                 _animationProgress = 1;
+                easedProgress = 1;
+                this.x = _baseX;
+                this.y = _baseY;
 			break;
 
 		    case DialogAnimations.SlideLeft:

@@ -324,16 +324,12 @@ public class DialogCharacters : Dialog, FCapturedTouchableInterface, FSingleTouc
     }
 
     /// <summary>
-    /// Touch and per-frame updates are needed only when scrolling exists. Update dereferences
-    /// _scroller, so it must not be registered without one.
+    /// Touch picks a character and Update handles Escape, so both run with or without scrolling.
     /// </summary>
     public override void HandleAddedToStage()
     {
-        if (this._scroller != null)
-        {
-            this.EnableSingleTouch();
-            this.ListenForUpdate(this.Update);
-        }
+        this.EnableSingleTouch();
+        this.ListenForUpdate(this.Update);
         this._buttonClose.SignalRelease += HandleButtonRelease;
         this._buttonRandom.SignalRelease += HandleButtonRelease;
         base.HandleAddedToStage();
@@ -353,9 +349,9 @@ public class DialogCharacters : Dialog, FCapturedTouchableInterface, FSingleTouc
                 // Saves the scroll position in a static field so the next instance of this dialog
                 // restores it.
                 DialogCharacters._lastScrollPosition = this._scroller.GetPos();
-                this.DisableSingleTouch();
-                this.RemoveListenForUpdate();
             }
+            this.DisableSingleTouch();
+            this.RemoveListenForUpdate();
             // Unsubscribes here because this class does not override HandleRemovedFromStage. This
             // keeps repeated shows from stacking handlers.
             this._buttonClose.SignalRelease -= HandleButtonRelease;
@@ -414,12 +410,14 @@ public class DialogCharacters : Dialog, FCapturedTouchableInterface, FSingleTouc
         {
             this.HandleButtonRelease(this._buttonClose);
         }
-        // Update is registered only when a scroller exists, so _scroller is not null here.
-        this._scroller.Update();
-
+        // Without a scroller the dialog fits the screen and keeps its place.
+        if (this._scroller != null)
+        {
+            this._scroller.Update();
+            // Scrolls by moving the whole dialog opposite to the scroller position.
+            this.y = - this._scroller.GetPos();
+        }
         this.x = 0.0f;
-        // Scrolls by moving the whole dialog opposite to the scroller position.
-        this.y = - this._scroller.GetPos();
         // Keeps the close button pinned near the top of the screen. The Min call stops it from
         // rising above its resting place, so the button only starts following the screen once its
         // original spot would leave the top.
@@ -455,7 +453,10 @@ public class DialogCharacters : Dialog, FCapturedTouchableInterface, FSingleTouc
 
     public bool HandleSingleTouchBegan(FTouch touch)
     {
-        this._scroller.BeginDrag(touch.position.y);
+        if (this._scroller != null)
+        {
+            this._scroller.BeginDrag(touch.position.y);
+        }
         this._scrollStartY = touch.position.y;
         // Claims every touch so the scroller sees the whole drag.
         return true;
@@ -463,13 +464,19 @@ public class DialogCharacters : Dialog, FCapturedTouchableInterface, FSingleTouc
 
     public void HandleSingleTouchMoved(FTouch touch)
     {
-        this._scroller.UpdateDrag(touch.position.y);
+        if (this._scroller != null)
+        {
+            this._scroller.UpdateDrag(touch.position.y);
+        }
     }
 
     public void HandleSingleTouchEnded(FTouch touch)
     {
         Vector2 globalCoords = touch.position;
-        this._scroller.EndDrag(touch.position.y);
+        if (this._scroller != null)
+        {
+            this._scroller.EndDrag(touch.position.y);
+        }
 
         //Only if didn't drag a lot
         if(Mathf.Abs(this._scrollStartY - touch.position.y) < 10.0f)

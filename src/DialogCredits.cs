@@ -59,9 +59,7 @@ public class DialogCredits : Dialog
         float maxHeaderWidth = this._dialog.width - this._buttonClose.sprite.width * 2.0f - this._buttonClose.sprite.width * 0.75f;
         if (labelHeader.textRect.width > maxHeaderWidth)
         {
-            // The factor 2.0 assumes the header's base scaleX is 0.5. Otherwise it would stretch
-            // the label instead of shrinking it.
-            labelHeader.scaleX = maxHeaderWidth / labelHeader.textRect.width * 2.0f;
+            labelHeader.scaleX = maxHeaderWidth / labelHeader.textRect.width;
         }
 
         //Version

@@ -66,7 +66,7 @@ public class DialogUnlockUpsell : Dialog
         float maxHeaderWidth = this._dialog.width - this._buttonClose.sprite.width * 2.0f - this._buttonClose.sprite.width * 0.75f;
         if (header.textRect.width > maxHeaderWidth)
         {
-            header.scaleX = maxHeaderWidth / header.textRect.width * 2.0f;
+            header.scaleX = maxHeaderWidth / header.textRect.width;
         }
     }
 

@@ -115,7 +115,7 @@ public class Diamond : FContainer
             _velocityY -= 900f * SwingGameMain.time;
             yBase += _velocityY * SwingGameMain.time;
             rotation += 100f * SwingGameMain.time;
-            if (yBase > Futile.screen.halfHeight)
+            if (y < -Futile.screen.halfHeight - _height)
             {
                 state = DiamondStates.Done;
             }

@@ -171,6 +171,7 @@ public enum ScoreLoadStates
 public enum ScorePostStates
 {
 	None,
+	Posting,
 	Done,
 	Error
 }

@@ -103,10 +103,10 @@ public class FButtonScale : FButton
         {
             downTime += UnityEngine.Time.deltaTime;
             // Label and content copy the sprite's scale so everything shrinks together.
-            sprite.scale = NMMath.Merge(scale, 0.9f, 5.0f * UnityEngine.Time.fixedDeltaTime);
+            sprite.scale = NMMath.Merge(sprite.scale, 0.9f, 5.0f * UnityEngine.Time.fixedDeltaTime);
             if (_sliceSprite != null)
             {
-                _sliceSprite.scale = NMMath.Merge(scale, 0.9f, 5.0f * UnityEngine.Time.fixedDeltaTime);
+                _sliceSprite.scale = NMMath.Merge(_sliceSprite.scale, 0.9f, 5.0f * UnityEngine.Time.fixedDeltaTime);
             }
             if (label != null)
             {
@@ -127,10 +127,10 @@ public class FButtonScale : FButton
         }else
         {
             downTime = 0;
-            sprite.scale = NMMath.Merge(scale, 1.0f, 5.0f * UnityEngine.Time.fixedDeltaTime);
+            sprite.scale = NMMath.Merge(sprite.scale, 1.0f, 5.0f * UnityEngine.Time.fixedDeltaTime);
             if (_sliceSprite != null)
             {
-                _sliceSprite.scale = NMMath.Merge(scale, 1.0f, 5.0f * UnityEngine.Time.fixedDeltaTime);
+                _sliceSprite.scale = NMMath.Merge(_sliceSprite.scale, 1.0f, 5.0f * UnityEngine.Time.fixedDeltaTime);
             }
             if (label != null)
             {

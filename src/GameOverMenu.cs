@@ -268,6 +268,7 @@ public class GameOverMenu : FContainer
 		_scoreLabel.text = "" + Stats.instance.scoreLast.ToString("#,##0");
 		
 		_recordLabel.color = Defines.TEXT_GAME_OVER_COLOR;
+		_recordLabel.scale = 1f;
 		_colorshiftRecordLabel = false;
 		// Checks the all-time best first, then the daily best, then the session best. Each needs a
 		// previous value above zero, so a first-ever score shows the best-score line instead of a

@@ -187,6 +187,7 @@ public class MessageBar : FContainer
 			_messageQueue.Remove(_message);
 			AddChild(_spacerMain);
 			_badge.SetElementByName(_message.badgeElement);
+			_badge.scale = _message.badgeScale;
 			// Text width is what remains after the badge, three spacing units and a 5 pixel inset.
 			float num = Futile.screen.width - _badge.width - Defines.GUI_SPACING * 3f - 5f;
 			_labelText.maxLineWidth = num;

@@ -64,14 +64,12 @@ public class NMSeededRandom
     // returns random float between -1 and 1
     public float Neg()
     {
-        // Draws from the shared NMRandom source, not the seeded one, so this result is not
-        // repeatable from the seed.
-        return NMRandom.Range(-1f, 1f);
+        return Range(-1f, 1f);
     }
 
     // returns 1 or -1
     public float PlusMin()
     {
-        return NMRandom.Range(-1f, 1f) < 0 ? -1 : 1;
+        return Range(-1f, 1f) < 0 ? -1 : 1;
     }
 }

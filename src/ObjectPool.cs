@@ -30,8 +30,7 @@ public class ObjectPool<T>
 
         _objectGenerator = objectGenerator;
 
-        // Only one item is pre-generated for any positive size, not size items.
-        if (size > 0)
+        for (Int32 i = 0; i < size; i++)
         {
             T item = _objectGenerator();
 

@@ -548,7 +548,8 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		}
 		_gameOverMenu.Setup(extraButtonType);
 		_gameOverMenu.Open();
-		// Subscribed on every game over and unsubscribed only when the unlock dialog closes.
+		// Subscribed once on every game over and unsubscribed when the unlock dialog closes.
+		_gameOverMenu.UnlockPressed -= GameOverMenuUnlockPressed;
 		_gameOverMenu.UnlockPressed += GameOverMenuUnlockPressed;
 		
 		if(interstitialShown == false && extraButtonType != GameOverExtraButtons.Rate)

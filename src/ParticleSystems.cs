@@ -229,8 +229,8 @@ public class ParticleSystems
     }
 
     /// <summary>
-    /// Marks every particle dead and every emitter inactive, then a zero-time Update removes them
-    /// all.
+    /// Marks every particle dead and every emitter inactive, then a zero-time Update removes the
+    /// particles and a second one the emitters they kept.
     /// </summary>
     public void Flush()
     {
@@ -246,6 +246,7 @@ public class ParticleSystems
             pe.active = false;
         }
 
+        Update(0.0f);
         Update(0.0f);
     }
 

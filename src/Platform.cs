@@ -243,8 +243,9 @@ public class Platform : FContainer {
 	private float _topOffset;
 
 	/// <summary>
-	/// x is relative to the platform centre. Returns -1 left of the platform, widthInColumns right
-	/// of it, otherwise the tile index counted from the left.
+	/// x is relative to the platform centre. Returns -1 left of the platform or on the left half
+	/// tile of an even width, widthInColumns right of it, otherwise the tile index counted from the
+	/// left.
 	/// </summary>
 	public int GetHitIdx(float x) {
 		// Undoes the half-tile shift of even widths so indices match the placed tiles.
@@ -254,7 +255,7 @@ public class Platform : FContainer {
 			return -1;
 		}
 		
-		if (x > width * 0.5f) {
+		if (x > width * 0.5f - _topOffset) {
 			return widthInColumns;
 		}
 

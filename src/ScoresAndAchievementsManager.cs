@@ -211,9 +211,8 @@ public class ScoresAndAchievementsManager
 
         if (scores.Count > 0)
         {
-            // Maps a rank to a list position relative to the first entry's rank, with an offset of
-            // one.
-            Int32 index = rank - scores[0].rank + 1;
+            // Maps a rank to a list position relative to the first entry's rank.
+            Int32 index = rank - scores[0].rank;
 
             if (index >= 0 && index < scores.Count)
             {

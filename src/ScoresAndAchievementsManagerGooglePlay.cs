@@ -148,7 +148,7 @@ public class ScoresAndAchievementsManagerGooglePlay : ScoresAndAchievementsManag
                 score = Stats.instance.scoreFailedToReport;
             }
 
-            _scorePostState = ScorePostStates.Done;
+            _scorePostState = ScorePostStates.Posting;
 
             Social.ReportScore(score, leaderboardId, (success) => 
             {

@@ -63,13 +63,12 @@ public class Settings
     }
 
     /// <summary>
-    /// Saves the new defaults through the instance the call was made on, which is no longer the
-    /// singleton.
+    /// Replaces the singleton with the defaults and saves them.
     /// </summary>
     public void Reset()
     {
         _instance = new Settings();
         
-        Save();
+        _instance.Save();
     }
 }

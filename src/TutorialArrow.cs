@@ -143,7 +143,7 @@ public class TutorialArrow : FFacetNode
                 uvs[br] = _element.uvBottomRight;
 
                 // Stripe color at 90% brightness; each band runs from it up to the full color.
-                UnityEngine.Color end = new UnityEngine.Color(_alphaColor.r * 0.9f, _alphaColor.g * 0.9f, _alphaColor.b * 0.9f, _alpha);
+                UnityEngine.Color end = new UnityEngine.Color(_alphaColor.r * 0.9f, _alphaColor.g * 0.9f, _alphaColor.b * 0.9f, _alphaColor.a);
 
                 // Each run of _nrOfSections * 0.1 sections spans one 0 to 1 band, and subtracting
                 // progress * 2 moves the bands along as the arc grows. With 40 sections, blend

@@ -47,6 +47,8 @@ public class PlayTests
 			Assert.Contains("sprite skeleton", run.screen);
 			string printed = run.Do(Crash);
 			Assert.Contains("[sound] Crash", printed);
+			// The next platform's diamond, not reached, drops and stops once below the screen.
+			Assert.Matches(@"sprite Diamond \(-?\d+, -3\d\d\)", run.screen);
 			Assert.Contains("label \"0\" (0, 59)", run.screen);
 			Assert.Contains("label \"Best score: 2\"", run.screen);
 			// A worse round keeps the character's record.
