@@ -48,15 +48,15 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		// Each handler is registered for one event in one state only, so an event that arrives in
 		// any other state has no registered handler here.
 		_stateMachine = new StateMachine(GamePageStates.nrOfStates, GamePageEvents.nrOfEvents);
-		_stateMachine.AddEventHandler(GamePageEvents.Touch, GamePageStates.Idle, Action1); // Idle > Starting
-		_stateMachine.AddEventHandler(GamePageEvents.Done, GamePageStates.Starting, Action2); // Starting > Playing
-		_stateMachine.AddEventHandler(GamePageEvents.Game_Over, GamePageStates.Playing, Action3); // Playing > Ending
-		_stateMachine.AddEventHandler(GamePageEvents.Replay, GamePageStates.GameOver, Action5); // Game_Over > Starting
-		_stateMachine.AddEventHandler(GamePageEvents.Home, GamePageStates.GameOver, Action8); // Game_Over > GoHome
-		_stateMachine.AddEventHandler(GamePageEvents.Done, GamePageStates.Ending, Action4); // Ending > Game_Over
-		_stateMachine.AddEventHandler(GamePageEvents.Share, GamePageStates.GameOver, Action6); // Game_Over > Sharing
-		_stateMachine.AddEventHandler(GamePageEvents.Done, GamePageStates.Sharing, Action7); // Sharing > Game_Over
-		_stateMachine.AddEventHandler(GamePageEvents.Done, GamePageStates.GoHome, Action9); // GoHome > Idle
+		_stateMachine.AddEventHandler(GamePageEvents.Touch, GamePageStates.Idle, IdleToStarting); // Idle > Starting
+		_stateMachine.AddEventHandler(GamePageEvents.Done, GamePageStates.Starting, StartingToPlaying); // Starting > Playing
+		_stateMachine.AddEventHandler(GamePageEvents.Game_Over, GamePageStates.Playing, PlayingToEnding); // Playing > Ending
+		_stateMachine.AddEventHandler(GamePageEvents.Replay, GamePageStates.GameOver, GameOverToStarting); // Game_Over > Starting
+		_stateMachine.AddEventHandler(GamePageEvents.Home, GamePageStates.GameOver, GameOverToGoHome); // Game_Over > GoHome
+		_stateMachine.AddEventHandler(GamePageEvents.Done, GamePageStates.Ending, EndingToGameOver); // Ending > Game_Over
+		_stateMachine.AddEventHandler(GamePageEvents.Share, GamePageStates.GameOver, GameOverToSharing); // Game_Over > Sharing
+		_stateMachine.AddEventHandler(GamePageEvents.Done, GamePageStates.Sharing, SharingToGameOver); // Sharing > Game_Over
+		_stateMachine.AddEventHandler(GamePageEvents.Done, GamePageStates.GoHome, GoHomeToIdle); // GoHome > Idle
 		
 		_background = new Background();
 		AddChild(_background);
@@ -75,10 +75,10 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		_diamondsSpacer = new FSpacer(FSpacerType.Horizontal, false);
 		_diamondsSpacer.spacing = 2.0f;
 		
-		FSprite img = new FSprite("Diamond");
-		img.y = 2.0f;
-		img.scale = 0.7f;
-		_diamondsSpacer.AddChild(img);
+		FSprite diamondIcon = new FSprite("Diamond");
+		diamondIcon.y = 2.0f;
+		diamondIcon.scale = 0.7f;
+		_diamondsSpacer.AddChild(diamondIcon);
 		
 		_labelDiamonds = new FLabel("Font", string.Empty + Stats.instance.diamondsBalance.ToString("#,##0"));
 		_displayedDiamondBalance = Stats.instance.diamondsBalance;
@@ -140,13 +140,13 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 				_dialog.DialogClosed += HandleDialogClosed;
 			}
 		};
-		_menu.SettingsPressed += delegate(float time) {
+		_menu.SettingsPressed += delegate(float downTime) {
 			if(_dialog == null)
 			{
 				PrepDialogOpen();
-				// time is forced to zero, so the comparison below is always false.
-				time = 0f;
-				_dialog = new DialogSettings(time >= 15f);
+				// downTime is forced to zero, so the comparison below is always false.
+				downTime = 0f;
+				_dialog = new DialogSettings(downTime >= 15f);
 				_dialog.Show(DialogAnimations.GrowShrinkAlpha);
 				SwingGameMain.stageGui.AddChild(_dialog);
 				_dialog.DialogClosed += HandleDialogClosed;
@@ -308,11 +308,11 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		{
 			// Compares tens of diamonds. For example, lastToGoDisplayedAt 37 gives 3 and a balance
 			// of 42 gives 4, so ToGo shows only when the balance has crossed into a higher ten.
-			int floored = (int)(Stats.instance.lastToGoDisplayedAt * 0.1f);
-			int flooredToGo = (int)(Stats.instance.diamondsBalance * 0.1f);
-			if(floored != flooredToGo)
+			int lastShownTens = (int)(Stats.instance.lastToGoDisplayedAt * 0.1f);
+			int balanceTens = (int)(Stats.instance.diamondsBalance * 0.1f);
+			if(lastShownTens != balanceTens)
 			{
-				if(floored < flooredToGo)
+				if(lastShownTens < balanceTens)
 				{
 					_gameOverMenu.UpdateToGoText();
 					type = GameOverExtraButtons.ToGo;
@@ -444,7 +444,7 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		AdsManager.instance.uniRatePromptAllowed = true;
 		AdsManager.instance.CreateBanner();
 		// Dialogs are identified by type name. Closing the unlock dialog also unsubscribes the
-		// unlock button that Action4 subscribes on each game over.
+		// unlock button that EndingToGameOver subscribes on each game over.
 		if(dialog.dialogId.Equals(typeof(DialogUnlock).ToString()))
 		{
 			_gameOverMenu.EndUnlocking();
@@ -472,13 +472,13 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 	#endregion
 	
 	#region ACTIONS FROM HANDLER
-	private void Action1() // Idle > Starting
+	private void IdleToStarting() // Idle > Starting
 	{
 		TelbetorCrossSell.SetAllowAd(false);
 		StartNewGame();
 	}
 
-	private void Action2() // Starting > Playing
+	private void StartingToPlaying() // Starting > Playing
 	{
 		_cover.RemoveFromContainer();
 		AdsManager.instance.uniRatePromptAllowed = false;
@@ -492,7 +492,7 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		_progress = 0.0f;
 	}
 	
-	private void Action3() // Playing > Ending
+	private void PlayingToEnding() // Playing > Ending
 	{
 		// The ad counters count down once per finished game. StartNewGame refills the incentivized
 		// one to 4 when it reaches zero.
@@ -519,7 +519,7 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		_progress = 0.0f;
 	}
 	
-	private void Action4() // Ending > GameOver
+	private void EndingToGameOver() // Ending > GameOver
 	{
 		LocalAchievements.instance.Check(false);
 		
@@ -586,12 +586,12 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		_progress = 0.0f;
 	}
 	
-	private void Action5() // GameOver > Starting
+	private void GameOverToStarting() // GameOver > Starting
 	{
 		StartNewGame();
 	}
 	
-	private void Action6() // GameOver > Sharing
+	private void GameOverToSharing() // GameOver > Sharing
 	{
 		// Stops the session stats from resetting while the app is in the background for sharing.
 		Stats.instance.skipNextSessionReset = true;
@@ -604,13 +604,13 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		_stateMachine.state = GamePageStates.Sharing;
 	}
 	
-	private void Action7() // Sharing > GameOver
+	private void SharingToGameOver() // Sharing > GameOver
 	{
 		_gameOverMenu.EndSharing();
 		_stateMachine.state = GamePageStates.GameOver;
 	}
 	
-	private void Action8() // Game_Over > GoHome
+	private void GameOverToGoHome() // Game_Over > GoHome
 	{
 		_cover.alpha = 0.0f;
 		SwingGameMain.stageTransition.AddChild(_cover);
@@ -619,7 +619,7 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		_progress = 0.0f;
 	}
 	
-	private void Action9() // GoHome > Idle
+	private void GoHomeToIdle() // GoHome > Idle
 	{
 		_cover.RemoveFromContainer();
 
