@@ -28,7 +28,7 @@ public class AdsManager
 		}
 	}
 
-	public event AdsManagerHandler		IncentivizedAdSucces;
+	public event AdsManagerHandler		IncentivizedAdSuccess;
 	public event AdsManagerHandler		IncentivizedAdFailed;
 	
 	public AdsManager()
@@ -167,9 +167,9 @@ public class AdsManager
 			// IncentivizedAdAvailable.
 			_lastIncentivizedAdTime		= DateTime.Now;
 
-			if (IncentivizedAdSucces != null)
+			if (IncentivizedAdSuccess != null)
 			{
-				IncentivizedAdSucces ();
+				IncentivizedAdSuccess ();
 			}
 		}
 		

@@ -109,9 +109,9 @@ public class ButtonExtra : FButtonScale {
                 _animationFrame1 = Futile.atlasManager.GetElementWithName("New_Character");
                 _animationFrame2 = Futile.atlasManager.GetElementWithName("New_Character_2");
 
-                FSprite badge1 = new FSprite("New_Character");
-                _badge = badge1;
-                _spacer.AddChild(badge1);
+                FSprite badge = new FSprite("New_Character");
+                _badge = badge;
+                _spacer.AddChild(badge);
 
                 FSpacer priceSpacer = new FSpacer(FSpacerType.Horizontal, false);
                 priceSpacer.spacing = Defines.GUI_SPACING;
@@ -207,9 +207,9 @@ public class ButtonExtra : FButtonScale {
                 _spacer = new FSpacer(FSpacerType.Vertical, false);
                 _spacer.spacing = Defines.GUI_SPACING;
 
-				FSprite god = new FSprite("Diamond");
-				god.scale = 1.3f;
-                _spacer.AddChild(god);
+				FSprite toGoDiamond = new FSprite("Diamond");
+				toGoDiamond.scale = 1.3f;
+                _spacer.AddChild(toGoDiamond);
 
                 _text = new FLabel("Font", "-");
                 _spacer.AddChild(_text);

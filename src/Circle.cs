@@ -79,24 +79,24 @@ public class Circle : FFacetNode {
                 float angleStart = step * j;
                 float angleEnd = step * (j + 1);
 
-                float r1 = Mathf.Cos(angleStart) *  (_radius - _thickness);
-                float r2 = Mathf.Sin(angleStart) * (_radius - _thickness);
-                float r3 = Mathf.Cos(angleStart) * _radius;
-                float r4 = Mathf.Sin(angleStart) * _radius;
+                float innerStartX = Mathf.Cos(angleStart) *  (_radius - _thickness);
+                float innerStartY = Mathf.Sin(angleStart) * (_radius - _thickness);
+                float outerStartX = Mathf.Cos(angleStart) * _radius;
+                float outerStartY = Mathf.Sin(angleStart) * _radius;
 
-                float r5 = Mathf.Cos(angleEnd) * _radius;
-                float r6 = Mathf.Sin(angleEnd) * _radius;
-                float r7 = Mathf.Cos(angleEnd) * (_radius - _thickness);
-                float r8 = Mathf.Sin(angleEnd) * (_radius - _thickness);
+                float outerEndX = Mathf.Cos(angleEnd) * _radius;
+                float outerEndY = Mathf.Sin(angleEnd) * _radius;
+                float innerEndX = Mathf.Cos(angleEnd) * (_radius - _thickness);
+                float innerEndY = Mathf.Sin(angleEnd) * (_radius - _thickness);
 
                 // First triangle: inner start, outer start, outer end. Second: inner start, outer
                 // end, inner end.
-                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start], new Vector2(r1, r2), _meshZ);
-                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start2], new Vector2(r3, r4), _meshZ);
-                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start3], new Vector2(r5, r6), _meshZ);
-                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start4], new Vector2(r1, r2), _meshZ);
-                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start5], new Vector2(r5, r6), _meshZ);
-                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start6], new Vector2(r7, r8), _meshZ);
+                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start], new Vector2(innerStartX, innerStartY), _meshZ);
+                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start2], new Vector2(outerStartX, outerStartY), _meshZ);
+                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start3], new Vector2(outerEndX, outerEndY), _meshZ);
+                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start4], new Vector2(innerStartX, innerStartY), _meshZ);
+                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start5], new Vector2(outerEndX, outerEndY), _meshZ);
+                _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[start6], new Vector2(innerEndX, innerEndY), _meshZ);
 
                 // The whole atlas element is stretched over every quad, so a plain element gives a
                 // solid band.

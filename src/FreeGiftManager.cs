@@ -190,12 +190,12 @@ public class FreeGiftManager
             return 100;
         }
         
-        int randonInt = NMRandom.Int(1000);
-        if (randonInt < 1)
+        int randomInt = NMRandom.Int(1000);
+        if (randomInt < 1)
         {
             return 250;
         }
-        if (randonInt < 10)
+        if (randomInt < 10)
         {
             return 100;
         }

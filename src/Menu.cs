@@ -68,10 +68,10 @@ public class Menu : FContainer
 		_logoSpacer.spacing = Defines.GUI_SPACING * 4f;
 		AddChild(_logoSpacer);
 		// Invisible 5 pixel spacer that pushes the logo down from the top of the logo column.
-		FSprite fSprite = new FSprite("Blank");
-		fSprite.alpha = 0f;
-		fSprite.height = 5f;
-		_logoSpacer.AddChild(fSprite);
+		FSprite logoPadding = new FSprite("Blank");
+		logoPadding.alpha = 0f;
+		logoPadding.height = 5f;
+		_logoSpacer.AddChild(logoPadding);
 		_logo = new FSprite("Logo");
 		_logoSpacer.AddChild(_logo);
 		_labelSpacer = new FSpacer(FSpacerType.Vertical, false);
@@ -104,30 +104,30 @@ public class Menu : FContainer
 		_buttonSpacer = new FSpacer(FSpacerType.Horizontal, false);
 		_buttonSpacer.autoUpdate = false;
 		AddChild(_buttonSpacer);
-		FSpacer fSpacer = new FSpacer(FSpacerType.Vertical, false);
-		fSpacer.autoUpdate = false;
-		fSpacer.spacing = Defines.GUI_SPACING * 3f;
-		_buttonSpacer.AddChild(fSpacer);
+		FSpacer leftColumn = new FSpacer(FSpacerType.Vertical, false);
+		leftColumn.autoUpdate = false;
+		leftColumn.spacing = Defines.GUI_SPACING * 3f;
+		_buttonSpacer.AddChild(leftColumn);
 		_buttonCharacters = new FButtonScale("Button_Characters", 10f);
-		fSpacer.AddChild(_buttonCharacters);
+		leftColumn.AddChild(_buttonCharacters);
 		_buttonSettings = new FButtonScale("Button_Settings", 10f);
-		fSpacer.AddChild(_buttonSettings);
+		leftColumn.AddChild(_buttonSettings);
 		_buttonPlay = new FButtonScale("Button_Play", 10f);
 		_buttonSpacer.AddChild(_buttonPlay);
-		FSpacer fSpacer2 = new FSpacer(FSpacerType.Vertical, false);
-		fSpacer2.autoUpdate = false;
-		fSpacer2.spacing = Defines.GUI_SPACING * 3f;
-		_buttonSpacer.AddChild(fSpacer2);
+		FSpacer rightColumn = new FSpacer(FSpacerType.Vertical, false);
+		rightColumn.autoUpdate = false;
+		rightColumn.spacing = Defines.GUI_SPACING * 3f;
+		_buttonSpacer.AddChild(rightColumn);
 		// The rate button is created and wired but never added to a container, so it is not shown.
 		_buttonRate = new FButtonScale("Button_Rate", 10f);
 		_buttonTwitter = new FButtonScale("Button_Twitter", 10f);
-		fSpacer2.AddChild(_buttonTwitter);
+		rightColumn.AddChild(_buttonTwitter);
 		_buttonLike = new FButtonScale("Button_Like", 10f);
-		fSpacer2.AddChild(_buttonLike);
+		rightColumn.AddChild(_buttonLike);
 		// Side columns are laid out before the row so their widths are final when the row spacing
 		// is computed.
-		fSpacer.UpdatePositions();
-		fSpacer2.UpdatePositions();
+		leftColumn.UpdatePositions();
+		rightColumn.UpdatePositions();
 		// Spacing places the side columns midway between play and the screen edges. Example:
 		// screen 640, play 200, side 100 gives (640 - 200) * 0.25 - 50 = 60.
 		_buttonSpacer.spacing = (Futile.screen.width - _buttonPlay.sprite.width) * 0.25f - _buttonCharacters.sprite.width * 0.5f;

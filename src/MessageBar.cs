@@ -95,9 +95,9 @@ public class MessageBar : FContainer
 		_labelHeader.color = Defines.HEADER_TEXT_COLOR;
 		_labelHeader.anchorX = 0f;
 		_spacerText.AddChild(_labelHeader);
-		FTextParams fTextParams = new FTextParams();
-		fTextParams.lineHeightOffset = 0f;
-		_labelText = new FLabelWrap("Font", "TEMP", Futile.screen.width, fTextParams);
+		FTextParams textParams = new FTextParams();
+		textParams.lineHeightOffset = 0f;
+		_labelText = new FLabelWrap("Font", "TEMP", Futile.screen.width, textParams);
 		_labelText.anchorX = 0f;
 		_spacerText.AddChild(_labelText);
 	}
@@ -189,13 +189,13 @@ public class MessageBar : FContainer
 			_badge.SetElementByName(_message.badgeElement);
 			_badge.scale = _message.badgeScale;
 			// Text width is what remains after the badge, three spacing units and a 5 pixel inset.
-			float num = Futile.screen.width - _badge.width - Defines.GUI_SPACING * 3f - 5f;
-			_labelText.maxLineWidth = num;
+			float textWidth = Futile.screen.width - _badge.width - Defines.GUI_SPACING * 3f - 5f;
+			_labelText.maxLineWidth = textWidth;
 			_labelText.text = _message.text;
 			_labelHeader.text = _message.header;
 			_spacerText.UpdatePositions();
 			// Width is set after UpdatePositions so the labels can be left-aligned against it.
-			_spacerText.width = num;
+			_spacerText.width = textWidth;
 			_labelText.x = (0f - _spacerText.width) * 0.5f + 5f;
 			_labelHeader.x = (0f - _spacerText.width) * 0.5f + 5f;
 			// Small downward-up nudge applied after layout; it is lost the next time the spacer

@@ -184,15 +184,15 @@ public class NMMath
         float ca = ca_x * ca_sum_x + ca_y * ca_sum_y;
         
         float cb = c_y - b_y;
-        float num = (ba_x * cb - ba_y * (c_x - b_x)) * 2f;
+        float denominator = (ba_x * cb - ba_y * (c_x - b_x)) * 2f;
         
-        if (num == 0)
+        if (denominator == 0)
         {
             return Vector2.zero;
         }
         
-        float x = (ca_y * ba - ba_y * ca) / num;
-        float y = (ba_x * ca - ca_x * ba) / num;
+        float x = (ca_y * ba - ba_y * ca) / denominator;
+        float y = (ba_x * ca - ca_x * ba) / denominator;
         return new Vector2(x, y);
     }
     

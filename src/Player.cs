@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class Player : FContainer {
 
-    private GSpineSprite _player;
+    private GSpineSprite _spineSprite;
 
 	private PlayerStates _state;
 
@@ -54,16 +54,16 @@ public class Player : FContainer {
             GSpineManager.LoadSpine(charInfo.fileName, charInfo.jsonPath);
         }
         
-        if (_player != null) {
-            _player.RemoveFromContainer();
+        if (_spineSprite != null) {
+            _spineSprite.RemoveFromContainer();
         }
 
         // A new skeleton is created on every Reset so a different character can be swapped in.
-        _player = new GSpineSprite(charInfo.skeletonId);
+        _spineSprite = new GSpineSprite(charInfo.skeletonId);
         if (charInfo.skinId != null && !charInfo.skinId.Equals(string.Empty)) {
-            _player.SetSkin(charInfo.skinId);
+            _spineSprite.SetSkin(charInfo.skinId);
         }
-        AddChild(_player);
+        AddChild(_spineSprite);
 
         scaleX = charInfo.scaleX * scale;
         scaleY = charInfo.scaleY * scale;
@@ -81,30 +81,30 @@ public class Player : FContainer {
 
 		_state = PlayerStates.Idle;
         
-        _player.color = Color.white;           
-        _player.Play(_idleAnimationId, true);
+        _spineSprite.color = Color.white;           
+        _spineSprite.Play(_idleAnimationId, true);
         // Advancing the new skeleton one step poses it before the first draw.
-        _player.Update(0.1f);
+        _spineSprite.Update(0.1f);
     }
 
 	public void Lock() {
-		_player.color = RXColor.GetColorFromHex(0x1a1400);
+		_spineSprite.color = RXColor.GetColorFromHex(0x1a1400);
 	}
 
 	public void Unlock() {
-		_player.color = Color.white;
-		_player.Update(0.0f);
+		_spineSprite.color = Color.white;
+		_spineSprite.Update(0.0f);
 	}
 	
 
 
     public void Idle() {
-        _player.Play(_idleAnimationId, true);
+        _spineSprite.Play(_idleAnimationId, true);
     }
 
     public void Wave() {
-        _player.Play(_waveAnimationId, false);
-        _player.Queue(_idleAnimationId, true);
+        _spineSprite.Play(_waveAnimationId, false);
+        _spineSprite.Queue(_idleAnimationId, true);
     }
 
     /// <summary>
@@ -136,10 +136,10 @@ public class Player : FContainer {
     }
 
 	public void StartRoping() {
-        _player.SetAnimationTimeScale(2.2f);
-        _player.SetAnimationMix(_idleAnimationId, _pullAnimationId, 0.25f);
+        _spineSprite.SetAnimationTimeScale(2.2f);
+        _spineSprite.SetAnimationMix(_idleAnimationId, _pullAnimationId, 0.25f);
 
-        _player.Play(_pullAnimationId, true);
+        _spineSprite.Play(_pullAnimationId, true);
 
         _state = PlayerStates.Roping;
 	}
@@ -156,11 +156,11 @@ public class Player : FContainer {
 
             // Moves of 15 or less skip the walk animation and only queue idle.
             if (Mathf.Abs(_xStart - _xEnd) > 15.0f) {
-                _player.SetAnimationTimeScale(2.2f);
-                _player.SetAnimationMix(_idleAnimationId, _walkAnimationId, 0.25f);
-                _player.Play(_walkAnimationId, true);
+                _spineSprite.SetAnimationTimeScale(2.2f);
+                _spineSprite.SetAnimationMix(_idleAnimationId, _walkAnimationId, 0.25f);
+                _spineSprite.Play(_walkAnimationId, true);
             } else {
-                _player.Queue(_idleAnimationId, true);
+                _spineSprite.Queue(_idleAnimationId, true);
             }
 		}
 	}
@@ -178,9 +178,9 @@ public class Player : FContainer {
 		// End angle is the start angle mirrored across the vertical, plus a full turn.
 		_endAngle = (Mathf.PI - _startAngle) + 2.0f * Mathf.PI;
 
-        _player.SetAnimationTimeScale(1.0f);
-        _player.SetAnimationMix(_pullAnimationId, _swingAnimationId, 0.1f);
-        _player.Queue(_swingAnimationId, false);
+        _spineSprite.SetAnimationTimeScale(1.0f);
+        _spineSprite.SetAnimationMix(_pullAnimationId, _swingAnimationId, 0.1f);
+        _spineSprite.Queue(_swingAnimationId, false);
 
 		_state = PlayerStates.Swinging;
 	}
@@ -192,28 +192,28 @@ public class Player : FContainer {
 			// past the right edge.
 			if ((newPlatform.xBase > x && (x - newPlatform.xBase) > -(newPlatform.width * 0.5f + width * 0.5f)) || (newPlatform.xBase <= x && (x - newPlatform.xBase) < (newPlatform.width * 0.5f + width * 0.28f))) {
                 if (newPlatform.xBase < x) {
-					float yy = (newPlatform.xBase + newPlatform.width * 0.5f) - x;
-                    if (yy < 0) {
-                        x += yy;
+					float roomToRightEdge = (newPlatform.xBase + newPlatform.width * 0.5f) - x;
+                    if (roomToRightEdge < 0) {
+                        x += roomToRightEdge;
                     }
                 }
-				int ssIdx = newPlatform.GetHitIdx(x - newPlatform.xBase);
-				int ssIdx2 = newPlatform.GetHitIdx((x + 2.0f) - newPlatform.xBase);
-				int ssIdx3 = newPlatform.GetHitIdx((x + 8.0f)  - newPlatform.xBase);
-				int ssIdx4 = newPlatform.GetHitIdx((x + 10.0f) - newPlatform.xBase);
+				int tileAtX = newPlatform.GetHitIdx(x - newPlatform.xBase);
+				int tileAt2 = newPlatform.GetHitIdx((x + 2.0f) - newPlatform.xBase);
+				int tileAt8 = newPlatform.GetHitIdx((x + 8.0f)  - newPlatform.xBase);
+				int tileAt10 = newPlatform.GetHitIdx((x + 10.0f) - newPlatform.xBase);
 				
                 // hitIdx is kept only when the points 2 and 8 past x fall on the same tile,
                 // otherwise it becomes -1. On the sweet spot, x is nudged 2 away from a tile seam
                 // next to those points.
-                if (ssIdx2 == ssIdx3) {
+                if (tileAt2 == tileAt8) {
                     hitIdx = newPlatform.GetHitIdx(x + 5.0f - newPlatform.xBase);
 
                     if (hitIdx == newPlatform.sweetSpotIdx) {
-                        if (ssIdx < ssIdx2) {
+                        if (tileAtX < tileAt2) {
                             x += 2.0f;
                         }
 
-                        if (ssIdx3 < ssIdx4) {
+                        if (tileAt8 < tileAt10) {
                             x -= 2.0f;
                         }
                     }
@@ -223,9 +223,9 @@ public class Player : FContainer {
                 
                 y = newPlatform.yBase;
                 
-                _player.SetAnimationTimeScale(1.0f);
-                _player.SetAnimationMix(_swingAnimationId, _idleAnimationId, 0.1f);
-                _player.Play(_idleAnimationId, true);
+                _spineSprite.SetAnimationTimeScale(1.0f);
+                _spineSprite.SetAnimationMix(_swingAnimationId, _idleAnimationId, 0.1f);
+                _spineSprite.Play(_idleAnimationId, true);
 				
 				_state = PlayerStates.Landed;
             }
@@ -236,7 +236,7 @@ public class Player : FContainer {
 		if (x - _oldX < 0.0f && y - _oldY < 0.0f && y < newPlatform.y - height*0.5f && (_oldX - width*0.5f) > (newPlatform.xBase + newPlatform.width*0.5f - newPlatform.rightInsetWidth) && (x - width*0.5f) <= (newPlatform.xBase + newPlatform.width*0.5f - newPlatform.rightInsetWidth)) {
 			x = newPlatform.xBase + newPlatform.width*0.5f + width*0.5f - newPlatform.rightInsetWidth;
             crashedAgainstNextPlatform = true;
-            _player.Play(_deathAnimationId, false);
+            _spineSprite.Play(_deathAnimationId, false);
 			_state = PlayerStates.Crashed;
 		}
 		
@@ -244,13 +244,13 @@ public class Player : FContainer {
 		if ((_oldX - width*0.5f) > (_xCenter - oldPlatform.rightInsetWidth) && (x - width*0.5f) <= (_xCenter - oldPlatform.rightInsetWidth)) {
 			x = _xCenter + width*0.5f - oldPlatform.rightInsetWidth;
             crashedAgainstNextPlatform = false;
-            _player.Play(_deathAnimationId, false);
+            _spineSprite.Play(_deathAnimationId, false);
 			_state = PlayerStates.Crashed;
 		}
 	}
 
 	public void Walkoff() {
-		_player.Pause();
+		_spineSprite.Pause();
 		_state = PlayerStates.Walked_Off;
 	}
 
@@ -268,11 +268,11 @@ public class Player : FContainer {
     public bool doSounds = true;
 
 	public void Update(float time) {
-        if (_player == null) {
+        if (_spineSprite == null) {
             return;
         }
         
-        _player.Update(time);
+        _spineSprite.Update(time);
 
         if (_state == PlayerStates.Roping || _state == PlayerStates.Shifting) {
             Step(time);
@@ -300,13 +300,13 @@ public class Player : FContainer {
 
 				_state = PlayerStates.Idle;
 				
-				_player.SetAnimationMix(_walkAnimationId, _idleAnimationId, 0.25f);
-                _player.SetAnimationTimeScale(1.0f);
-                _player.Queue(_idleAnimationId, true);
+				_spineSprite.SetAnimationMix(_walkAnimationId, _idleAnimationId, 0.25f);
+                _spineSprite.SetAnimationTimeScale(1.0f);
+                _spineSprite.Queue(_idleAnimationId, true);
 			}
 		}
 
-        Spine.Bone bone = _player.skeleton.FindBone(_handBoneId);
+        Spine.Bone bone = _spineSprite.skeleton.FindBone(_handBoneId);
         if (bone != null) {
             // The hand bone is read after the skeleton update so the rope attaches to this frame's
             // pose.

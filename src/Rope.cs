@@ -67,12 +67,12 @@ public class Rope : FContainer {
 	public void Swing() {
         // The swing pivots on the platform's base corner, while Update attaches to its live,
         // bobbing corner.
-        float x = _platform.xBase + _platform.width * 0.5f;
-        float y = _platform.yBase;
+        float pivotX = _platform.xBase + _platform.width * 0.5f;
+        float pivotY = _platform.yBase;
 
-		_radius = NMMath.calcDistance(_playerPos.x, _playerPos.y, x, y);
+		_radius = NMMath.calcDistance(_playerPos.x, _playerPos.y, pivotX, pivotY);
 		
-		Vector2 centerVector = new Vector2 (_playerPos.x - x, y - _playerPos.y);
+		Vector2 centerVector = new Vector2 (_playerPos.x - pivotX, pivotY - _playerPos.y);
 		_startAngle = RXUtils.GetRadians(centerVector);
 
 		_endAngle = (Mathf.PI - _startAngle) + 2.0f * Mathf.PI;
@@ -90,52 +90,52 @@ public class Rope : FContainer {
         float cx;
 		float cy;
 
-		float cx1 = (_playerPos.x + _attachX) * 0.5f;
-		float cy1 = (_playerPos.y + _attachY) * 0.5f;
+		float midX = (_playerPos.x + _attachX) * 0.5f;
+		float midY = (_playerPos.y + _attachY) * 0.5f;
 
-		Vector2 eee = new Vector2((_attachX - _playerPos.x), _attachY - _playerPos.y);
-        Vector2 ppp = new Vector2(eee.y, -eee.x);
+		Vector2 delta = new Vector2((_attachX - _playerPos.x), _attachY - _playerPos.y);
+        Vector2 perpendicular = new Vector2(delta.y, -delta.x);
 
-        Vector2 nnn = ppp.normalized;
+        Vector2 sag = perpendicular.normalized;
 
-		float floorDot = Vector2.Dot(eee, new Vector2(1, 0));
+		float floorDot = Vector2.Dot(delta, new Vector2(1, 0));
 
 		// Sag grows with rope length up to 150, and its sign and size follow the horizontal offset
 		// up to ±150. At most 11 units off the straight midpoint.
-		float length1 = dist / 150.0f;
-		length1 = Mathf.Clamp01(length1);
+		float lengthFactor = dist / 150.0f;
+		lengthFactor = Mathf.Clamp01(lengthFactor);
 		
-		float yyy = floorDot / 150.0f;
-		yyy = Mathf.Clamp(yyy, -1, 1);
+		float sideways = floorDot / 150.0f;
+		sideways = Mathf.Clamp(sideways, -1, 1);
 
-		int sss;
-		if (yyy < 0) {
-			sss = -1;
+		int bendSign;
+		if (sideways < 0) {
+			bendSign = -1;
 		} else {
-			sss = 1;
+			bendSign = 1;
 		}
 		
-		nnn *= 11.0f * length1 * yyy;
+		sag *= 11.0f * lengthFactor * sideways;
 
-        cx = cx1 + nnn.x;
-        cy = cy1 + nnn.y;
+        cx = midX + sag.x;
+        cy = midY + sag.y;
         
         // A circle through both ends and the sagged midpoint gives the curved arc.
-        Vector2 ppp1 = NMMath.CalcCircleCenter(new Vector2(_attachX, _attachY), new Vector2(cx, cy), _playerPos);
+        Vector2 arcCenter = NMMath.CalcCircleCenter(new Vector2(_attachX, _attachY), new Vector2(cx, cy), _playerPos);
 
-        float radius = NMMath.calcDistance(_attachX, _attachY, ppp1.x, ppp1.y);
+        float radius = NMMath.calcDistance(_attachX, _attachY, arcCenter.x, arcCenter.y);
 
         // Angle the chord spans on that circle: chord of dist on radius r subtends
         // 2·asin(dist/2r).
-        float ang1 = Mathf.Asin(dist * 0.5f / radius) * 2.0f;
+        float arcAngle = Mathf.Asin(dist * 0.5f / radius) * 2.0f;
 
-        eee.x = ppp1.x - _attachX;
-        eee.y = ppp1.y - _attachY;
+        delta.x = arcCenter.x - _attachX;
+        delta.y = arcCenter.y - _attachY;
 
-        float start = RXUtils.GetRadians(eee);
+        float start = RXUtils.GetRadians(delta);
 
         const int numSegments = 10;
-        float inc = ang1 / numSegments;
+        float inc = arcAngle / numSegments;
 
         // A fresh line is built every frame; Update removes the previous one first.
         _line = new FDrawingSprite("Rope");
@@ -145,18 +145,18 @@ public class Rope : FContainer {
         _line.MoveTo(_attachX, _attachY);
         
         for (int i = 0; i < numSegments; i++) {
-            if (sss < 0) {
-                float ang = start + inc * (i + 1) * sss;
+            if (bendSign < 0) {
+                float ang = start + inc * (i + 1) * bendSign;
                 
-                float xx = ppp1.x - Mathf.Cos(ang) * radius;
-                float yy = ppp1.y + Mathf.Sin(ang) * radius;
+                float xx = arcCenter.x - Mathf.Cos(ang) * radius;
+                float yy = arcCenter.y + Mathf.Sin(ang) * radius;
 
                 _line.LineTo(xx, yy);
             } else {
-                float ang = start + inc * (i + 1) * sss;
+                float ang = start + inc * (i + 1) * bendSign;
                 
-                float xx = ppp1.x - Mathf.Cos(ang) * radius;
-                float yy = ppp1.y + Mathf.Sin(ang) * radius;
+                float xx = arcCenter.x - Mathf.Cos(ang) * radius;
+                float yy = arcCenter.y + Mathf.Sin(ang) * radius;
                 
                 _line.LineTo(xx, yy);
             }
@@ -195,16 +195,14 @@ public class Rope : FContainer {
 				_endAngle -= 0.25f * time;
 			}
 			
-			float retVal = 0.0f;
-
 			// Swing progress mapped to 0..1 through a sine, so the rope eases in and out at both
 			// ends of the swing.
 			float val = NMMath.Lerp_ease(0.0f, 1.0f, (Mathf.Sin(_swingProgress-Mathf.PI*0.5f) * 0.5f + 0.5f), EaseMethods.easeMethodLinear);
 			
-			retVal = NMMath.Lerp_ease(_startAngle, _endAngle, val, EaseMethods.easeMethodLinear);
+			float angle = NMMath.Lerp_ease(_startAngle, _endAngle, val, EaseMethods.easeMethodLinear);
 			
-			_playerPos.x = _attachX + Mathf.Cos (retVal) * _radius;
-			_playerPos.y = _attachY + Mathf.Sin (retVal) * _radius;
+			_playerPos.x = _attachX + Mathf.Cos (angle) * _radius;
+			_playerPos.y = _attachY + Mathf.Sin (angle) * _radius;
 		}
 
 		if (_state == RopeStates.Removing) {

@@ -42,17 +42,17 @@ public class TiledSprite : FSprite {
         // skips the grid until the array is allocated.
         if (_gridVertices != null) 
         {
-            float padWidth = element.sourceSize.x * m_tilesX;
-            float padHeight = element.sourceSize.y * m_tilesY;
+            float gridWidth = element.sourceSize.x * m_tilesX;
+            float gridHeight = element.sourceSize.y * m_tilesY;
 
             // Anchor offsets use the whole grid size: with a 32x32 element, 3x2 tiles and anchor
             // 0.5, the grid spans -48..48 by -32..32.
-            float startX = -_anchorX * padWidth;
-            float startY = -_anchorY * padHeight;
+            float startX = -_anchorX * gridWidth;
+            float startY = -_anchorY * gridHeight;
 
             // This comes back to element.sourceSize; each tile is one untrimmed source-size cell.
-            float w = padWidth / m_tilesX;
-            float h = padHeight / m_tilesY;
+            float w = gridWidth / m_tilesX;
+            float h = gridHeight / m_tilesY;
 
             for (int y = 0; y < m_tilesY; y++) {
                 for (int x = 0; x < m_tilesX; x++) {

@@ -28,7 +28,7 @@ public class Trail : FSprite
     private int _fadeOutPoints = 0;
     private TrailElement[] _points;
     private int _pointCount;
-    private float _lastPointAddedTime;
+    private float _timeToNextPoint;
     private float _trailWidth;
     private float _pointAddRate; // Set this to 0.2f to make points only be added every 1/5th second
     private float _expandSpeed;
@@ -62,11 +62,11 @@ public class Trail : FSprite
         {
             // Zeroed on every pass so each AddPoint appends, or shifts once the array is full,
             // instead of overwriting the newest point; every slot ends up at startPos.
-            _lastPointAddedTime = 0.0f;
+            _timeToNextPoint = 0.0f;
             AddPoint(startPos.x, startPos.y);
         }
         // For the next _pointAddRate seconds, AddPoint only moves the newest point.
-        _lastPointAddedTime = _pointAddRate;
+        _timeToNextPoint = _pointAddRate;
 
         _state = TrailStates.TrailState_Normal;
         _progress = 0;
@@ -136,7 +136,7 @@ public class Trail : FSprite
     public void Update(float offsetX, float offsetY)
     {
         // Counts down to the moment AddPoint may append a new point.
-        _lastPointAddedTime -= SwingGameMain.time;
+        _timeToNextPoint -= SwingGameMain.time;
 
         _offsetX = offsetX;
         _offsetY = offsetY;
@@ -220,14 +220,14 @@ public class Trail : FSprite
                 float uvStart = (float)p / _pointCount;
                 float uvEnd= (float)(p + 1) / _pointCount;
                 
-                float dist = _element.uvTopRight.x - _element.uvTopLeft.x;
-                uvs[l].x = _element.uvTopLeft.x + dist * uvStart;
+                float uvWidth = _element.uvTopRight.x - _element.uvTopLeft.x;
+                uvs[l].x = _element.uvTopLeft.x + uvWidth * uvStart;
                 uvs[l].y = _element.uvTopLeft.y;
-                uvs[tr].x = _element.uvTopLeft.x + dist * uvEnd;
+                uvs[tr].x = _element.uvTopLeft.x + uvWidth * uvEnd;
                 uvs[tr].y = _element.uvTopRight.y;
-                uvs[bl].x = _element.uvBottomLeft.x + dist * uvEnd;
+                uvs[bl].x = _element.uvBottomLeft.x + uvWidth * uvEnd;
                 uvs[bl].y = _element.uvBottomRight.y;
-                uvs[br].x = _element.uvBottomLeft.x + dist * uvStart;
+                uvs[br].x = _element.uvBottomLeft.x + uvWidth * uvStart;
                 uvs[br].y = _element.uvBottomLeft.y;
 
 
@@ -245,13 +245,13 @@ public class Trail : FSprite
 
                 if(a < 1.0f || b < 1.0f)
                 {
-                    UnityEngine.Color _fullAlpha = UnityEngine.Color.Lerp(zeroAlphaColor, fullAlphaColor, a);
-                    UnityEngine.Color _fullAlpha2 = UnityEngine.Color.Lerp(zeroAlphaColor, fullAlphaColor, b);
+                    UnityEngine.Color currentColor = UnityEngine.Color.Lerp(zeroAlphaColor, fullAlphaColor, a);
+                    UnityEngine.Color nextColor = UnityEngine.Color.Lerp(zeroAlphaColor, fullAlphaColor, b);
 
-                    colors[l] = _fullAlpha;
-                    colors[tr] = _fullAlpha2;
-                    colors[bl] = _fullAlpha2;
-                    colors[br] = _fullAlpha;
+                    colors[l] = currentColor;
+                    colors[tr] = nextColor;
+                    colors[bl] = nextColor;
+                    colors[br] = currentColor;
                 }else
                 {
                     colors[l] = fullAlphaColor;
@@ -270,7 +270,7 @@ public class Trail : FSprite
     public void AddPoint(float x, float y)
     {
         // Needs at least one point; Reset fills the array before the timer is ever positive.
-        if(_lastPointAddedTime > 0.0f)
+        if(_timeToNextPoint > 0.0f)
         {
             // Update the last point in the trail
             _points[_pointCount - 1].pos.x = x;
@@ -300,7 +300,7 @@ public class Trail : FSprite
             }
             // With the default 0.025, at most 40 points are appended per second of
             // SwingGameMain.time, so 20 points span about half a second of movement.
-            _lastPointAddedTime = _pointAddRate;
+            _timeToNextPoint = _pointAddRate;
         }
 
         // Mark the trail as dirty:

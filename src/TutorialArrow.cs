@@ -84,17 +84,17 @@ public class TutorialArrow : FFacetNode
 
             for (int i = 0; i < _nrOfSections; i++)
             {
-                float alpha = UnityEngine.Mathf.PI * 1.0f + step * i;
-                float alpha2 = UnityEngine.Mathf.PI * 1.0f + step * (i + 1);
+                float angle = UnityEngine.Mathf.PI * 1.0f + step * i;
+                float nextAngle = UnityEngine.Mathf.PI * 1.0f + step * (i + 1);
 
-                float iX = UnityEngine.Mathf.Cos(alpha) * (_radius - _thickness);
-                float iY = UnityEngine.Mathf.Sin(alpha) * (_radius - _thickness);
-                float oX = UnityEngine.Mathf.Cos(alpha) * (_radius );
-                float oY = UnityEngine.Mathf.Sin(alpha) * (_radius );
-                float oX2 = UnityEngine.Mathf.Cos(alpha2) * (_radius);
-                float oY2 = UnityEngine.Mathf.Sin(alpha2) * (_radius);
-                float iX2 = UnityEngine.Mathf.Cos(alpha2) * (_radius - _thickness);
-                float iY2 = UnityEngine.Mathf.Sin(alpha2) * (_radius - _thickness);
+                float iX = UnityEngine.Mathf.Cos(angle) * (_radius - _thickness);
+                float iY = UnityEngine.Mathf.Sin(angle) * (_radius - _thickness);
+                float oX = UnityEngine.Mathf.Cos(angle) * (_radius );
+                float oY = UnityEngine.Mathf.Sin(angle) * (_radius );
+                float oX2 = UnityEngine.Mathf.Cos(nextAngle) * (_radius);
+                float oY2 = UnityEngine.Mathf.Sin(nextAngle) * (_radius);
+                float iX2 = UnityEngine.Mathf.Cos(nextAngle) * (_radius - _thickness);
+                float iY2 = UnityEngine.Mathf.Sin(nextAngle) * (_radius - _thickness);
 
 
                 if (i < m - 1)
@@ -109,14 +109,14 @@ public class TutorialArrow : FFacetNode
                 }
                 else if(i < m )
                 {
-                    iX = UnityEngine.Mathf.Cos(alpha) * (_radius - _thickness - offset);
-                    iY = UnityEngine.Mathf.Sin(alpha) * (_radius  - _thickness - offset);
-                    oX = UnityEngine.Mathf.Cos(alpha) * (_radius  + offset);
-                    oY = UnityEngine.Mathf.Sin(alpha) * (_radius  + offset);
+                    iX = UnityEngine.Mathf.Cos(angle) * (_radius - _thickness - offset);
+                    iY = UnityEngine.Mathf.Sin(angle) * (_radius  - _thickness - offset);
+                    oX = UnityEngine.Mathf.Cos(angle) * (_radius  + offset);
+                    oY = UnityEngine.Mathf.Sin(angle) * (_radius  + offset);
 
-                    float alpha3 = UnityEngine.Mathf.PI * 1.0f + step * (i + 2);
-                    float mX = UnityEngine.Mathf.Cos(alpha3) * (_radius - _thickness * 0.5f);
-                    float mY = UnityEngine.Mathf.Sin(alpha3) * (_radius - _thickness * 0.5f);
+                    float tipAngle = UnityEngine.Mathf.PI * 1.0f + step * (i + 2);
+                    float mX = UnityEngine.Mathf.Cos(tipAngle) * (_radius - _thickness * 0.5f);
+                    float mY = UnityEngine.Mathf.Sin(tipAngle) * (_radius - _thickness * 0.5f);
                     _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[l], new UnityEngine.Vector2(iX, iY), _meshZ);
                     _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[tl], new UnityEngine.Vector2(oX, oY), _meshZ);
                     _concatenatedMatrix.ApplyVector3FromLocalVector2(ref verts[tr], new UnityEngine.Vector2(mX, mY), _meshZ);
