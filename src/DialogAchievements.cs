@@ -222,9 +222,7 @@ public class DialogAchievements : Dialog, FCapturedTouchableInterface, FSingleTo
             // panel on a 1000 high screen gives about ±500 plus two spacings.
             _scroller = new RXScroller(0.0f, Futile.screen.halfHeight - _dialog.height*0.5f - Defines.GUI_SPACING*2.0f, -Futile.screen.halfHeight + _dialog.height*0.5f + Defines.GUI_SPACING*2.0f);
 
-			float pos = _lastScrollPositionAchievements;
-			pos = Mathf.Min(pos, _scroller.boundsMax);
-			_scroller.SetPos(pos);
+			_scroller.SetPos(Mathf.Min(_lastScrollPositionAchievements, _scroller.boundsMax));
 		}
 
         _headerBar = new FSprite("Blank");

@@ -108,12 +108,10 @@ public class DialogCharacters : Dialog, FCapturedTouchableInterface, FSingleTouc
             // spacings of the screen edge.
             this._scroller = new RXScroller(0.0f, Futile.screen.halfHeight - this._dialog.height * 0.5f - Defines.GUI_SPACING * 2.0f,
                                             -Futile.screen.halfHeight + this._dialog.height * 0.5f + Defines.GUI_SPACING * 2.0f);
-            float lastScrollPosition = DialogCharacters._lastScrollPosition;
             // The saved position starts at float.MaxValue, so the first opening lands at
             // boundsMax. Later openings restore where the player left off, clamped in case the
             // content shrank.
-            lastScrollPosition = Mathf.Min(lastScrollPosition, this._scroller.boundsMax);
-            this._scroller.SetPos(lastScrollPosition);
+            this._scroller.SetPos(Mathf.Min(DialogCharacters._lastScrollPosition, this._scroller.boundsMax));
         }
 
         //Add header bar

@@ -29,11 +29,10 @@ public class Effects
 	
 	public static void ScaleToFitWidth (FLabel label, float maxWidth)
 	{
-		Rect rect = label.textRect;
 		// Labels are only ever shrunk, never enlarged. The width is read before scaling, and the
 		// ratio is the new scale, not a factor of the old one. For example, 200 wide with max 100
 		// gives scale 0.5.
-		if (rect.width > maxWidth)
+		if (label.textRect.width > maxWidth)
 			label.scale = maxWidth / label.textRect.width;
 	}
 	

@@ -21,10 +21,9 @@ public class FButtonScale : FButton
         base.AddLabel(fontName, text, color);
 
         // Update the sprite with a slicesprite in case label size > button size
-        UnityEngine.Rect r = label.textRect;
         // Example: a 180 wide label with padding 10 needs 200, so on a 160 wide sprite a 200 wide
         // slice sprite takes over.
-        if (r.width + _innerPaddingWhenScaled  * 2.0f > _sprite.width)
+        if (label.textRect.width + _innerPaddingWhenScaled  * 2.0f > _sprite.width)
         {
             _sliceSprite = new FSliceSprite(_sprite.element, label.textRect.width + _innerPaddingWhenScaled  * 2.0f, _sprite.height, 0.0f, 20.0f, 20.0f, 20.0f);
             AddChild(_sliceSprite);
@@ -53,8 +52,7 @@ public class FButtonScale : FButton
         _label.x += badgeSprite.width * 0.5f;
         badgeSprite.x = _label.x - _label.textRect.width * 0.5f - badgeSprite.width*0.5f;
         // Update the sprite with a slicesprite in case label size > button size
-        UnityEngine.Rect r = _label.textRect;
-        if(r.width + badgeSprite.width + _innerPaddingWhenScaled * 2.0f > _sprite.width)
+        if(_label.textRect.width + badgeSprite.width + _innerPaddingWhenScaled * 2.0f > _sprite.width)
         {
             _sliceSprite = new FSliceSprite(_sprite.element, label.textRect.width + badgeSprite.width + _innerPaddingWhenScaled * 2.0f, _sprite.height, 0.0f, 0.0f, 20.0f, 0.0f);
             AddChild(_sliceSprite);

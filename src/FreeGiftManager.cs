@@ -63,7 +63,7 @@ public class FreeGiftManager
             }
             catch (Exception ex)
             {
-                Debug.Log(string.Empty + ex);
+                Debug.Log(ex);
                 // Corrupt or unreadable data falls back to a fresh state instead of throwing.
                 _instance = new FreeGiftManager();
             }
@@ -126,8 +126,7 @@ public class FreeGiftManager
     
     public string GetTimeUntilNextGift()
     {
-        double timeToNextGift = GetSecondsUntilNextGift();
-        TimeSpan span = TimeSpan.FromSeconds(timeToNextGift);
+        TimeSpan span = TimeSpan.FromSeconds(GetSecondsUntilNextGift());
         // Hours are not wrapped into days, which is fine while the longest wait is 6 hours; e.g.
         // 5400 s shows as 1:30:00.
         return string.Format("{0:D1}:{1:D2}:{2:D2}", span.Hours, span.Minutes, span.Seconds);
@@ -273,9 +272,7 @@ public class FreeGiftManager
         {
             case FreeGiftStates.Waiting:
             {
-                double timeToNextGift =
-                (nextGiftTime - UnbiasedTime.Instance.Now()).TotalSeconds;
-                if (timeToNextGift <= 0)
+                if ((nextGiftTime - UnbiasedTime.Instance.Now()).TotalSeconds <= 0)
                 {
                     state = FreeGiftStates.ReadyForOpening;
                 }

@@ -15,7 +15,6 @@ public class JalneRen : MonoBehaviour
 	/// </summary>
 	public static string GetSystemLanguage()
 	{
-		string lang = string.Empty;
-		return lang;
+		return string.Empty;
 	}
 }

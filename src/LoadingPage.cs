@@ -29,7 +29,7 @@ public class LoadingPage : Page
 	
 	void LoadResources()
 	{
-		TextManager textManager = TextManager.GetInstance(); // Sets up the language system
+		TextManager.GetInstance(); // Sets up the language system
 		if(Settings.instance.language.Equals(string.Empty) == false)
 		{
 			TextManager.GetInstance().LoadLanguage(Settings.instance.language);
@@ -92,8 +92,7 @@ public class LoadingPage : Page
 			LoadResources();
 		}
 		
-		MessageBar messageBar = MessageBar.instance;
-		SwingGameMain.stageTransition.AddChild(messageBar);
+		SwingGameMain.stageTransition.AddChild(MessageBar.instance);
 		
 		FreeGiftManager.instance.ClearNotifications();
 		

@@ -189,8 +189,7 @@ public class LocalAchievements
         {
             total += achievement.percentageReported;
         }
-        float completion = Mathf.Clamp01(total / maximum) * 100;
-        return completion;
+        return Mathf.Clamp01(total / maximum) * 100;
     }
     
     public LocalAchievement GetAchievement(Achievements achievementId)

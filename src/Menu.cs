@@ -87,8 +87,7 @@ public class Menu : FContainer
 		_labelSpacer.AddChild(_gamesPlayedLabel);
 		// Built once here so the label has real text before its first layout; Setup refreshes it
 		// later.
-		string text = string.Format(TextManager.GetInstance().GetText("GAME_COMPLETION"), LocalAchievements.instance.CalcCompletion().ToString("N1"));
-		_completionLabel = new FLabel("Font", text);
+		_completionLabel = new FLabel("Font", string.Format(TextManager.GetInstance().GetText("GAME_COMPLETION"), LocalAchievements.instance.CalcCompletion().ToString("N1")));
 		_completionLabel.color = Defines.TEXT_HIGHSCORE_COLOR;
 		_completionLabel.scale = 0.7f;
 		_labelSpacer.AddChild(_completionLabel);
@@ -135,7 +134,7 @@ public class Menu : FContainer
 		_logoSpacer.y = Futile.screen.halfHeight * 0.3f;
 		// Anchors the button row to the bottom edge, lifted by half its height plus ten spacing
 		// units.
-		_buttonSpacer.y = (0f - Futile.screen.halfHeight) + _buttonSpacer.height * 0.5f + Defines.GUI_SPACING * 10f;
+		_buttonSpacer.y = -Futile.screen.halfHeight + _buttonSpacer.height * 0.5f + Defines.GUI_SPACING * 10f;
 		_buttonPlay.SignalRelease += delegate(FButton button)
 		{
 			if (this.PlayPressed != null)

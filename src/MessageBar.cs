@@ -196,8 +196,8 @@ public class MessageBar : FContainer
 			_spacerText.UpdatePositions();
 			// Width is set after UpdatePositions so the labels can be left-aligned against it.
 			_spacerText.width = textWidth;
-			_labelText.x = (0f - _spacerText.width) * 0.5f + 5f;
-			_labelHeader.x = (0f - _spacerText.width) * 0.5f + 5f;
+			_labelText.x = -_spacerText.width * 0.5f + 5f;
+			_labelHeader.x = -_spacerText.width * 0.5f + 5f;
 			// Small downward-up nudge applied after layout; it is lost the next time the spacer
 			// recomputes.
 			_labelText.y += 3f;

@@ -22,8 +22,7 @@ public class NMUtils
         if (font != null)
         {
             char[] charArr = text.ToCharArray();
-            int num = charArr.Length;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < charArr.Length; i++)
             {
                 char c = charArr[i];
                 if (font.GetElementForChar(c) != null)

@@ -31,7 +31,7 @@ public class Page : FContainer
 	{
 		this.type = type;
 		_topY = Futile.screen.halfHeight;
-		_bottomY = 0f - Futile.screen.halfHeight;
+		_bottomY = -Futile.screen.halfHeight;
 		// Update registration happens in the constructor, so HandleUpdate runs even before Start.
 		ListenForUpdate(HandleUpdate);
 	}

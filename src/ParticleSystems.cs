@@ -92,7 +92,7 @@ public class ParticleSystems
         p.shader = e.shader;
 
         // The same random angle places a Circle spawn on the ring and sets the launch direction.
-        Single angle = (Single)NMMath.DegreesToRadians(e.angle +
+        Single angle = NMMath.DegreesToRadians(e.angle +
                 e.angleVariance * NMRandom.Neg());
 
         switch (e.spawnType)

@@ -176,7 +176,7 @@ public class Platform : FContainer {
 			_sweetSpotIdx = width / 2 - 1;
 		} else {
 			// odd
-			_sweetSpotIdx = Mathf.FloorToInt(width / 2);
+			_sweetSpotIdx = width / 2;
 		}
 
 		_isEven = width % 2 == 0;

@@ -42,10 +42,9 @@ public class Spikes : FContainer
     public void Update(float time)
     {
         // Remove the done spikes:
-        int nr = _spikes.objects.Count;
         // Walks backwards so that, if returning a spike removes it from objects, the spikes not
         // yet visited keep their indices.
-        for(int i = nr - 1; i >= 0; i--)
+        for(int i = _spikes.objects.Count - 1; i >= 0; i--)
         {
             Spike spike = _spikes.objects[i];
             if(spike.delay > 0)

@@ -78,9 +78,7 @@ public class TutorialArrow : FFacetNode
             int br = l + 5;
             // m is how many sections are reached: with 10 sections and progress 0.45, m is 4, so
             // sections 0 to 2 are full, section 3 is the head and the rest are hidden.
-            float step2 = _nrOfSections * _progress;
-
-            int m = System.Math.Min(_nrOfSections, (int)step2);
+            int m = System.Math.Min(_nrOfSections, (int)(_nrOfSections * _progress));
 
             for (int i = 0; i < _nrOfSections; i++)
             {
@@ -148,8 +146,8 @@ public class TutorialArrow : FFacetNode
                 // Each run of _nrOfSections * 0.1 sections spans one 0 to 1 band, and subtracting
                 // progress * 2 moves the bands along as the arc grows. With 40 sections, blend
                 // goes 0, 0.25, 0.5, 0.75 and repeats ten times.
-                float blend1 = (float)(i) / (_nrOfSections * 0.1f);
-                float blend2 = (float)(i + 1) / (_nrOfSections * 0.1f);
+                float blend1 = i / (_nrOfSections * 0.1f);
+                float blend2 = (i + 1) / (_nrOfSections * 0.1f);
 
                 blend1 = RXMath.Mod(blend1 - _progress * 2.0f, 1.0f);
                 blend2 = RXMath.Mod(blend2 - _progress * 2.0f, 1.0f);
