@@ -117,7 +117,7 @@ public class ButtonExtra : FButtonScale {
                 priceSpacer.spacing = Defines.GUI_SPACING;
 
                 // This label shows a fixed 100; UpdateText can replace it later.
-                _text = new FLabel("Font", ""+100);
+                _text = new FLabel("Font", ""+Defines.DIAMONDS_PER_CHARACTER);
                 priceSpacer.AddChild(_text);
 
                 FSprite diamond = new FSprite("Diamond");

@@ -264,7 +264,7 @@ public class DialogSettings : Dialog
         }
         // Mutes the "Sound FXs" channel to 0 rather than stopping sounds. This also runs from the
         // constructor so the saved setting is applied on open.
-        SoundPlayer.instance.SetVolume("Sound FXs", Settings.instance.soundFxOn ? 1.0f : 0.0f);
+        SoundPlayer.instance.SetVolume("Sound FXs", Settings.instance.soundFxOn ? Defines.SOUND_VOLUME : 0.0f);
     }
 
     private void UpdateRemindersButton()

@@ -42,7 +42,7 @@ public class DialogUnlockUpsell : Dialog
         spacer.AddChild(labelOffer);
 
         //Unlock button
-        this._buttonUnlock = Effects.CreateBigButton("Button_Red", TextManager.GetInstance().GetText("UNLOCK") + " 100", "Diamond");
+        this._buttonUnlock = Effects.CreateBigButton("Button_Red", TextManager.GetInstance().GetText("UNLOCK") + " " + Defines.DIAMONDS_PER_CHARACTER, "Diamond");
         this._buttonUnlock.data = "Unlock";
         spacer.AddChild(this._buttonUnlock);
         spacer.UpdatePositions();

@@ -471,7 +471,7 @@ public class GameOverMenu : FContainer
 	public void UpdateToGoText()
 	{
 		// Shows progress toward the fixed 100-diamond threshold, for example "45/100".
-		_buttonToGo.UpdateText("" + Stats.instance.diamondsBalance + "/" + 100);
+		_buttonToGo.UpdateText("" + Stats.instance.diamondsBalance + "/" + Defines.DIAMONDS_PER_CHARACTER);
 	}
 	
 	/// <summary>
@@ -483,7 +483,7 @@ public class GameOverMenu : FContainer
 		_activeButtonExtraX = _activeButtonExtra.x;
 		_activeButtonExtraY = _activeButtonExtra.y;
 		
-		int giftAmount = 20;
+		int giftAmount = Defines.DIAMONDS_PER_VIDEO;
 		Stats.instance.diamondsBalance += giftAmount;
 		Stats.instance.Save();
 		
@@ -503,7 +503,7 @@ public class GameOverMenu : FContainer
 		SwingGameMain.instance.Flash();
 		
 		Stats.instance.lastToGoDisplayedAt = Stats.instance.diamondsBalance;
-		if(Stats.instance.diamondsBalance >= 100)
+		if(Stats.instance.diamondsBalance >= Defines.DIAMONDS_PER_CHARACTER)
 		{
 			Stats.instance.unlockButtonNeeded = true;
 		}
@@ -626,7 +626,7 @@ public class GameOverMenu : FContainer
 				// Records the balance at which the to-go prompt was last shown. A balance of 100
 				// or more flags that an unlock button is needed.
 				Stats.instance.lastToGoDisplayedAt = Stats.instance.diamondsBalance;
-				if(Stats.instance.diamondsBalance >= 100)
+				if(Stats.instance.diamondsBalance >= Defines.DIAMONDS_PER_CHARACTER)
 				{
 					Stats.instance.unlockButtonNeeded = true;
 				}

@@ -48,7 +48,7 @@ public class LoadingPage : Page
 			
 		LocalAchievements.instance.Load();
 
-		SoundPlayer.instance.SetVolume("Sound FXs", (Settings.instance.soundFxOn == false ? 0.0f : 1.0f)); // dirty but needed
+		SoundPlayer.instance.SetVolume("Sound FXs", (Settings.instance.soundFxOn == false ? 0.0f : Defines.SOUND_VOLUME)); // dirty but needed
 		
 		// Add save data reset
 		int lastVersionPlayed = 0; // default to 0, which means the save data will be cleared
@@ -56,7 +56,7 @@ public class LoadingPage : Page
 		{
 			lastVersionPlayed = PlayerPrefs.GetInt(_key_last_version_played);
 		}
-		if(lastVersionPlayed < 11) // CurrentVersion (update it each time you update the game)
+		if(lastVersionPlayed < Defines.DELETE_BEFORE_VERSION)
 		{
 			// data was saved with an older version, that wasn't suitable for the latest changes, reset all save files
 			Debug.Log("Data was saved with an older version, starting with a clean slate.");
@@ -70,12 +70,12 @@ public class LoadingPage : Page
 			FreeGiftManager.instance.Reset();
 			FreeGiftManager.instance.Save();
 		}
-		PlayerPrefs.SetInt(_key_last_version_played, 11); // same here
+		PlayerPrefs.SetInt(_key_last_version_played, Defines.VERSION);
 		
 		// The first version played is written only once, on the first launch that has no key.
 		if(PlayerPrefs.HasKey(_key_first_version_played) == false)
 		{
-			PlayerPrefs.SetInt(_key_first_version_played, 11); // same here
+			PlayerPrefs.SetInt(_key_first_version_played, Defines.VERSION);
 		}
 		
 		PlayerPrefs.Save();

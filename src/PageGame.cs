@@ -272,7 +272,7 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 			_dialog.Show(DialogAnimations.SlideUp);
 			SwingGameMain.stageGui.AddChild(_dialog);
 			_dialog.DialogClosed += HandleDialogClosed;
-			Stats.instance.diamondsBalance -= 100;
+			Stats.instance.diamondsBalance -= Defines.DIAMONDS_PER_CHARACTER;
 			if(Stats.instance.diamondsBalance < 0)
 			{
 				Stats.instance.diamondsBalance = 0;
@@ -302,7 +302,7 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		FreeGiftManager.instance.Update();
 		
 		if(	Stats.instance.diamondsBalance > 0 &&
-			Stats.instance.diamondsBalance < 100 &&
+			Stats.instance.diamondsBalance < Defines.DIAMONDS_PER_CHARACTER &&
 			CharacterData.instance.CountUnlockedCharacters() < CharacterData.instance.CountUnlockableCharacters()
 		  )
 		{
@@ -345,16 +345,16 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 			}
 		}
 		if(type == GameOverExtraButtons.None &&
-			Stats.instance.diamondsBalance >= 100 &&
+			Stats.instance.diamondsBalance >= Defines.DIAMONDS_PER_CHARACTER &&
 			CharacterData.instance.CountCharactersLeftToUnlock() > 0)
 		{
 			type = GameOverExtraButtons.Unlock;
 		}
-		if(Stats.instance.diamondsBalance >= 100)
+		if(Stats.instance.diamondsBalance >= Defines.DIAMONDS_PER_CHARACTER)
 		{
 			// Unlock wins when this game's diamonds pushed the balance over 100 for the first
 			// time, or when a flag asks for the button.
-			if(Stats.instance.diamondsBalance - Stats.instance.diamondsCollectedGame < 100 || Stats.instance.unlockButtonNeeded)
+			if(Stats.instance.diamondsBalance - Stats.instance.diamondsCollectedGame < Defines.DIAMONDS_PER_CHARACTER || Stats.instance.unlockButtonNeeded)
 			{
 				if(CharacterData.instance.CountCharactersLeftToUnlock() > 0)
 				{
@@ -454,7 +454,7 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		bool openUnlockDialogAgain = false;
 		if(dialog.dialogId.Equals(typeof(DialogUnlockUpsell).ToString()))
 		{
-			if(dialog.lastPressedButtonData.Equals("Unlock") && Stats.instance.diamondsBalance >= 100 && CharacterData.instance.CountCharactersLeftToUnlock() > 0)
+			if(dialog.lastPressedButtonData.Equals("Unlock") && Stats.instance.diamondsBalance >= Defines.DIAMONDS_PER_CHARACTER && CharacterData.instance.CountCharactersLeftToUnlock() > 0)
 			{
 				openUnlockDialogAgain = true;
 			}
@@ -569,7 +569,7 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 		int neededAmount = Mathf.Min(CharacterData.instance.CountUnlockedCharacters() + 1, 4);
 		if(_dialog == null &&
 			extraButtonType == GameOverExtraButtons.Unlock &&
-			Stats.instance.diamondsBalance >= 100 &&
+			Stats.instance.diamondsBalance >= Defines.DIAMONDS_PER_CHARACTER &&
 			CharacterData.instance.CountCharactersLeftToUnlock() > 0 &&
 			Stats.instance.ignoredUnlockButtons >= neededAmount)
 		{
@@ -838,7 +838,7 @@ public class PageGame : Page, FCapturedTouchableInterface, FSingleTouchableInter
 			_bumpProgress += SwingGameMain.time * 5.0f;
 			
 			// One half sine wave over 0.2 s, scaling the label up to 1.15 and back to 1.
-			_labelScore.scale = 1.0f + Mathf.Sin(_bumpProgress * 3.1415927f) * 0.15f;
+			_labelScore.scale = 1.0f + Mathf.Sin(_bumpProgress * Mathf.PI) * 0.15f;
 			
 			if(_bumpProgress >= 1.0f)
 			{
